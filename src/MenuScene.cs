@@ -88,6 +88,7 @@ public class MenuScene : MonoBehaviour
             }
             Eid97UpdateRewarded = true;
         }
+        SceneLoader.Instance.IAmLoaded(Scenes.Menu);
     }
     public void SetDefualtTextures()
     {

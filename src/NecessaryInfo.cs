@@ -185,7 +185,7 @@ public class NecessaryInfo : MonoBehaviour {
 	public int ShipmentPassengerDriverCoin = 20;
 
 	public int AdShowDelay = 300;
-	public int AdShowDelaySytaVel = 300;
+	public int AdShowDelayGlimGames = 300;
 
 	public float DistanceEOIShow = 20;
 	#endregion

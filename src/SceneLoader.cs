@@ -313,5 +313,6 @@ public enum Scenes
     Map,
     Store,
     Minigame_Park,
-    Minigame_LayiBazi
+    Minigame_LayiBazi,
+    Splash
 }

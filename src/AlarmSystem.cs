@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AlarmSystem : MonoBehaviour
+{
+    public void GiveAlarmRoad(Transform t, Ambulance a) { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DriverIstance : MonoBehaviour
+{
+    public Transform MyTransform;
+}

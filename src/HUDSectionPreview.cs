@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HUDSectionPreview : MonoBehaviour
+{
+    public void ShowTrafficBoard(TrafficBoardType t) { }
+}

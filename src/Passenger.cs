@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Passenger : MonoBehaviour
+{
+    public Sprite HeadSprite;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TireTrail : MonoBehaviour
+{
+    public void MakeTireTrail() { }
+}

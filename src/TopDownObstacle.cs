@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TopDownObstacle : MonoBehaviour
+{
+    public GameObject MyGameObject;
+}

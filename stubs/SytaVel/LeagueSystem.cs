@@ -1,0 +1,34 @@
+// Stand-in for the SytaVel league client: off line unless a test says otherwise; the time left is answered on a later frame.
+using System;
+using UnityEngine;
+namespace SytaVel
+{
+    public class LeagueSystem
+    {
+        static LeagueSystem _refrence;
+        public static LeagueSystem Instance
+        {
+            get { return _refrence ?? (_refrence = new LeagueSystem()); }
+            set { _refrence = value; }
+        }
+        public bool IsOnline;
+        public static bool IsParticipating;
+        public static bool IsLeagueRunning;
+        public static int TimeToEnd;
+        public League CurrentLeague = new League();
+        public static void GetTimeToEndOfLeague(Action<int> callback)
+        {
+            Engine.Later(() => callback(IsLeagueRunning ? TimeToEnd : 0));
+        }
+    }
+    public class League
+    {
+        public LeaguePlayer LocalPlayer;
+        public LeaguePlayer GetLocalPlayer() { return LocalPlayer; }
+    }
+    public class LeaguePlayer
+    {
+        public string Name;
+        public int Score;
+    }
+}

@@ -1,0 +1,65 @@
+// Stand-in for Unity's input (no devices): keys, one finger (also mouse button 0), set by the start and tests; edges last one frame.
+using System.Collections.Generic;
+
+namespace UnityEngine;
+
+public enum KeyCode
+{
+    None, Backspace, Tab, Return, Escape, Space, Delete, Insert, Home, End, PageUp, PageDown,
+    Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+    A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+    UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt,
+    F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, Mouse0, Mouse1, Mouse2, Menu
+}
+
+public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+public struct Touch
+{
+    public Vector2 position, deltaPosition;
+    public TouchPhase phase;
+    public int fingerId;
+}
+
+public static class Input
+{
+    static readonly HashSet<KeyCode> held = new(), downs = new(), ups = new();
+    static Touch? touch;
+    public static bool GetKey(KeyCode key) => held.Contains(key);
+    public static bool GetKeyDown(KeyCode key) => downs.Contains(key);
+    public static bool GetKeyUp(KeyCode key) => ups.Contains(key);
+    public static int touchCount => touch == null ? 0 : 1;
+    public static Touch GetTouch(int index) => touch.Value;
+    public static Touch[] touches => touch == null ? new Touch[0] : new[] { touch.Value };
+    public static Vector3 mousePosition { get; private set; }
+    static bool Phase(int button, TouchPhase p) => button == 0 && touch?.phase == p;
+    public static bool GetMouseButton(int button) => button == 0 && touch != null && touch.Value.phase != TouchPhase.Ended && touch.Value.phase != TouchPhase.Canceled;
+    public static bool GetMouseButtonDown(int button) => Phase(button, TouchPhase.Began);
+    public static bool GetMouseButtonUp(int button) => Phase(button, TouchPhase.Ended);
+
+    public static void SetKey(KeyCode key, bool down) { if (down ? held.Add(key) : held.Remove(key)) (down ? downs : ups).Add(key); }
+    public static void SetTouch(Vector2 screenPos)
+    {
+        if (touch == null || touch.Value.phase == TouchPhase.Ended) touch = new Touch { position = screenPos, phase = TouchPhase.Began };
+        else
+        {
+            var t = touch.Value;
+            t.deltaPosition += screenPos - t.position;
+            if (t.phase != TouchPhase.Began) t.phase = t.deltaPosition == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
+            t.position = screenPos;
+            touch = t;
+        }
+        mousePosition = screenPos;
+    }
+    public static void ReleaseTouch() { if (touch != null) { var t = touch.Value; t.phase = TouchPhase.Ended; touch = t; } }
+
+    internal static void EndFrame()
+    {
+        downs.Clear(); ups.Clear();
+        if (touch == null) return;
+        var t = touch.Value;
+        if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) touch = null;
+        else { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touch = t; }
+    }
+    internal static void Clear() { held.Clear(); downs.Clear(); ups.Clear(); touch = null; mousePosition = Vector3.zero; }
+}
