@@ -15,10 +15,17 @@ public class CarAudioSystem : MonoBehaviour
     public AudioClip BumpClip;
     public AudioClip ConeClip;
 
-    public void Mute() { }
-    public void UnMute() { }
+    public void Mute() { SetMute(true); }
+    public void UnMute() { SetMute(false); }
     public void PlayHornSound() { HornSource.Play(); }
     public void StopHornSound() { HornSource.Stop(); }
     public void PlayBumpSound() { EffectSource.PlayOneShot(BumpClip); }
     public void PlayConeSound() { EffectSource.PlayOneShot(ConeClip); }
+
+    void SetMute(bool m)
+    {
+        CarAudio.Instance.MyAudioSource.mute = m;
+        HornSource.mute = m;
+        EffectSource.mute = m;
+    }
 }

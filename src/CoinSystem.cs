@@ -13,11 +13,37 @@ public class CoinSystem : MonoBehaviour
 
     public GameObject CoinBoard;
     public Text CoinText;
+    public GameObject GamePlayCoin;
+    public Text GamePlayCoinText;
+    public float GamePlayCoinShowTime = 2;
+
+    void Start()
+    {
+        ShowCoin(MainManager.Instance.Coin);
+        MainManager.Instance.ChangeCoin += ShowCoin;
+    }
+
+    // MainManager.Coin raises ChangeCoin before it stores the value, so the texts take it from the event.
+    void ShowCoin(int coin)
+    {
+        CoinText.text = GamePlayCoinText.text = MathHelper.GetStringWithComma(coin);
+    }
 
     public void SetStateCoinBoard(bool show)
     {
         CoinBoard.SetActive(show);
     }
 
-    public void ShowGamePlayCoin() { }
+    public void ShowGamePlayCoin()
+    {
+        GamePlayCoinText.text = MathHelper.GetStringWithComma(MainManager.Instance.Coin);
+        GamePlayCoin.SetActive(true);
+        CancelInvoke("HideGamePlayCoin");
+        Invoke("HideGamePlayCoin", GamePlayCoinShowTime);
+    }
+
+    void HideGamePlayCoin()
+    {
+        GamePlayCoin.SetActive(false);
+    }
 }

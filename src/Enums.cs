@@ -1,7 +1,7 @@
 // The game's top-level enums.
 public enum AdShowResult { Failed, CancelledByUser, Showed, Installed }
 public enum GameState { Play, Pause, PurchaseQuestion, Repechage, GameOver, Telegram, Quest, EndOfLeague, RankingTable, EasterEgg }
-public enum CarState { Idle, Waitning, Starting, Braking, SpeedUp, DriverOut, PassengerWithShipmentWaiting, PassengerEntering, PassengerExiting, Jump }
+public enum CarState { Idle, Waitning, Starting, Braking, SpeedUp, DriverOut, PassengerWithShipmentWaiting, PassengerEntering, PassengerExiting, Jump, Crashed }
 public enum CarType { TaxiPeugeot206, TaxiSamand, TaxiPride, TaxiL90, Nissan, PersonalOldBenz, PersonalChevroletCamaro }
 public enum HealthState { Normal, HalfRuined, Ruined }
 public enum SectionType { None, Alley, JumpRoad, NoOverSpeed, NoHorn, NoStop, CrossRoad, EndTrip }

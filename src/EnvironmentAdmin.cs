@@ -39,7 +39,65 @@ public class EnvironmentAdmin : MonoBehaviour
     public event Action<Section, SectionType> OnEnterSectonsEvent;
     public event Action OnExitSectionsEvent;
 
-    public void UpdatePlayerPosition(float myZ, float z) { }
-    public void DeleteForwardEO(int n) { }
-    public ObstacleCar[] FindRadarObstacleCars(float z, int radius, int line) { return new ObstacleCar[0]; }
+    Section _current;
+    readonly List<ObstacleCar> _found = new List<ObstacleCar>();
+    static readonly ObstacleCar[] _none = new ObstacleCar[0];
+
+    // Raises the exit and enter events when the car's z leaves a section or enters one.
+    public void UpdatePlayerPosition(float myZ, float z)
+    {
+        Section s = null;
+        for (int i = 0; i < Sections.Count; i++)
+        {
+            if (z >= Sections[i].Start && z < Sections[i].End)
+            {
+                s = Sections[i];
+                break;
+            }
+        }
+        if (s == _current)
+        {
+            return;
+        }
+        if (_current != null && OnExitSectionsEvent != null)
+        {
+            OnExitSectionsEvent();
+        }
+        _current = s;
+        if (s != null && OnEnterSectonsEvent != null)
+        {
+            OnEnterSectonsEvent(s, s.Type);
+        }
+    }
+
+    // Deactivates the environment objects from the car (less the car's length) to n ahead.
+    public void DeleteForwardEO(int n)
+    {
+        float z = CarControler.Instance.CarTransform.position.z;
+        EnvironmentObject[] os = MyEOMaker.EnvironmentObjects;
+        for (int i = 0; i < os.Length; i++)
+        {
+            float d = os[i].MyTransform.position.z - z;
+            if (os[i].MyGameObject.activeSelf && d >= -5 && d <= n)
+            {
+                os[i].Deactive();
+            }
+        }
+    }
+
+    // The live traffic cars in that lane within radius of z.
+    public ObstacleCar[] FindRadarObstacleCars(float z, int radius, int line)
+    {
+        EnvironmentObject[] os = MyEOMaker.EnvironmentObjects;
+        _found.Clear();
+        for (int i = 0; i < os.Length; i++)
+        {
+            ObstacleCar c = os[i] as ObstacleCar;
+            if (c != null && c.Live && c.CurrentLineNumber == line && c.MyGameObject.activeInHierarchy && Mathf.Abs(c.MyTransform.position.z - z) <= radius)
+            {
+                _found.Add(c);
+            }
+        }
+        return _found.Count == 0 ? _none : _found.ToArray();
+    }
 }

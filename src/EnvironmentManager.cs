@@ -6,8 +6,28 @@ using UnityEngine;
 public class EnvironmentManager : MonoBehaviour
 {
     public LineManager MyLineManager;
+    // Each chunk starts at its z and is ChunkLength long.
     public Chunk[] Chunks;
     public float ChunkLength = 100;
 
-    public void CheckPlayerPos(Transform t) { }
+    // A chunk that ends more than ChunkLength behind the car goes in front of the first chunk.
+    public void CheckPlayerPos(Transform t)
+    {
+        float z = t.position.z;
+        for (int i = 0; i < Chunks.Length; i++)
+        {
+            Transform c = Chunks[i].transform;
+            Vector3 p = c.position;
+            if (p.z + ChunkLength < z - ChunkLength)
+            {
+                float front = p.z;
+                for (int j = 0; j < Chunks.Length; j++)
+                {
+                    front = Mathf.Max(front, Chunks[j].transform.position.z);
+                }
+                p.z = front + ChunkLength;
+                c.position = p;
+            }
+        }
+    }
 }

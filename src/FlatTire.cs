@@ -7,13 +7,23 @@ public class FlatTire : MonoBehaviour
 {
     static FlatTire _refrence = null;
     public static FlatTire Instance { get { return _refrence; } }
-    void Awake() { _refrence = this; }
+
+    void Awake()
+    {
+        _refrence = this;
+        // The tires' UiObjects read touches through this scene's camera.
+        InputManager.InputCamerasArr = new Camera[] { MyCamera };
+        InputManager.SetActiveUIGroups(UiGroups.General);
+    }
+
     void OnDisable() { Destroy(_refrence); }
 
     public Camera MyCamera;
     public Transform MyLent;
     public bool Selected;
     public GameObject SelectedTire;
+    public bool Changed;
+    public GameObject ChangedObject;
 
     public void Select(GameObject g)
     {
@@ -32,5 +42,9 @@ public class FlatTire : MonoBehaviour
         return MyCamera.WorldToScreenPoint(t.position);
     }
 
-    public void NewTireOnLent() { }
+    public void NewTireOnLent()
+    {
+        Changed = true;
+        ChangedObject.SetActive(true);
+    }
 }

@@ -33,12 +33,15 @@ public class GamePlayHUD : MonoBehaviour
     public event Action OnRightArrowButtonClickDownEvent;
     public event Action OnRightArrowButtonClickUpEvent;
 
-    GamePlayHUDState _currentState;
+    // Out of the enum's range so that the first write applies; CoreManager writes the state every frame.
+    GamePlayHUDState _currentState = (GamePlayHUDState)(-1);
     public GamePlayHUDState CurrentGamePlayHUDState
     {
         get { return _currentState; }
         set
         {
+            if (_currentState == value)
+                return;
             _currentState = value;
             for (int i = 0; i < StatePanels.Length; i++)
             {

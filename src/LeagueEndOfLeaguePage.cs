@@ -7,6 +7,20 @@ using UnityEngine;
 public class LeagueEndOfLeaguePage : MonoBehaviour
 {
     public GameObject MyGameObject;
+    Action _onDone;
 
-    public void Active(Action onDone) { }
+    public void Active(Action onDone)
+    {
+        _onDone = onDone;
+        MyGameObject.SetActive(true);
+    }
+
+    public void Close()
+    {
+        MyGameObject.SetActive(false);
+        Action done = _onDone;
+        _onDone = null;
+        if (done != null)
+            done();
+    }
 }

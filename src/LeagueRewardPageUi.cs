@@ -7,6 +7,28 @@ using UnityEngine;
 public class LeagueRewardPageUi : MonoBehaviour
 {
     public GameObject MyGameObject;
+    // The reward shown for each LeagueState, in enum order (None first; null allowed).
+    public GameObject[] StateObjects;
 
-    public void Active(SoldatroGames.LeagueState state, Action onDone) { }
+    Action _onDone;
+
+    public void Active(SoldatroGames.LeagueState state, Action onDone)
+    {
+        _onDone = onDone;
+        for (int i = 0; i < StateObjects.Length; i++)
+        {
+            if (StateObjects[i] != null)
+                StateObjects[i].SetActive(i == (int)state);
+        }
+        MyGameObject.SetActive(true);
+    }
+
+    public void Close()
+    {
+        MyGameObject.SetActive(false);
+        Action done = _onDone;
+        _onDone = null;
+        if (done != null)
+            done();
+    }
 }

@@ -32,15 +32,28 @@ public class LeagueRewards : MonoBehaviour
     void OnDisable() { Destroy(_refrence); }
 
     public LeagueMatch[] LeagueMatchs;
+    /// <summary>
+    /// Index in LeagueMatchs of the league's current goal (the league server's answer).
+    /// </summary>
+    public int ActiveMatch;
     public event Action<LeagueType, int> OnAddValue;
 
     /// <summary>
-    /// Answers with the index in LeagueMatchs of the league's current goal.
+    /// Answers on a later frame with the index in LeagueMatchs of the league's current goal.
     /// </summary>
-    public void GetLeagueMatchActive(Action<int> callback) { }
+    public void GetLeagueMatchActive(Action<int> callback)
+    {
+        Engine.Later(() => callback(ActiveMatch));
+    }
+
+    public int GetTotal(LeagueType type)
+    {
+        return PlayerData.GetInt("League" + type, 0);
+    }
 
     public void AddValue(LeagueType type, int value)
     {
+        PlayerData.SetInt("League" + type, GetTotal(type) + value);
         if (OnAddValue != null)
             OnAddValue(type, value);
     }

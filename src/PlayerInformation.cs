@@ -34,7 +34,8 @@ public class PlayerInformation : MonoBehaviour
         }
         foreach (string n in saved.Split(','))
         {
-            DataBase.CarItem c = Array.Find(DataBase.Instance.Car, x => x.Name == n);
+            // Bought second-hand cars are saved by name beside the catalogue's.
+            DataBase.CarItem c = Array.Find(DataBase.Instance.Car, x => x.Name == n) ?? Array.Find(DataBase.Instance.SecondHandCars, x => x.Name == n);
             if (c != null)
                 PlayerCar.Add(c);
         }
@@ -44,7 +45,13 @@ public class PlayerInformation : MonoBehaviour
     public void AddCar(CarType type)
     {
         DataBase.CarItem c = Array.Find(DataBase.Instance.Car, x => x.MyType == type);
-        if (c == null || PlayerCar.Contains(c))
+        if (c != null)
+            AddCar(c);
+    }
+
+    public void AddCar(DataBase.CarItem c)
+    {
+        if (PlayerCar.Contains(c))
             return;
         PlayerCar.Add(c);
         c.Purchased = true;

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// The settings panel, shown while the game is paused.
+/// </summary>
 public class SettingsInformation : MonoBehaviour
 {
     static SettingsInformation _refrence = null;
@@ -7,7 +10,27 @@ public class SettingsInformation : MonoBehaviour
     void Awake() { _refrence = this; }
     void OnDisable() { Destroy(_refrence); }
 
-    public void SetEffective() { }
-    public void NotEffective() { }
-    public void RadioOff() { }
+    /// <summary>
+    /// The panel's object (not this component's, which must stay active).
+    /// </summary>
+    public GameObject Panel;
+    public bool RadioIsOn;
+
+    public void SetEffective()
+    {
+        Panel.SetActive(true);
+    }
+
+    public void NotEffective()
+    {
+        Panel.SetActive(false);
+    }
+
+    public void RadioOff()
+    {
+        // CoreManager.Instance is a destroyed object outside the Map.
+        if (CoreManager.Instance)
+            CoreManager.Instance.MyRadioPlayer.StopRadio();
+        RadioIsOn = false;
+    }
 }

@@ -21,4 +21,9 @@ public class ShowThingsSystem : MonoBehaviour
         ItemText.text = name;
         Page.SetActive(true);
     }
+
+    public void Close()
+    {
+        Page.SetActive(false);
+    }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The Store's car shop: one StoreCarButton per DataBase.Car entry available in the store.
@@ -7,6 +8,23 @@ public class StoreCarShop : MonoBehaviour
 {
     public StoreCarButton Prefab;
     public RectTransform Content;
+    public int ShowedCar;
+    public Text NameText;
+    public Text PriceText;
 
-    public void OnClickCarsButton(int n) { }
+    void Start()
+    {
+        for (int i = 0; i < DataBase.Instance.Car.Length; i++)
+        {
+            if (DataBase.Instance.Car[i].AvailableInStore)
+                Instantiate(Prefab, Content).SetValue(i, this);
+        }
+    }
+
+    public void OnClickCarsButton(int n)
+    {
+        ShowedCar = n;
+        NameText.text = DataBase.Instance.Car[n].FarsiName;
+        PriceText.text = MathHelper.GetStringWithComma(DataBase.Instance.Car[n].Price);
+    }
 }

@@ -7,16 +7,12 @@ using UnityEngine.UI;
 /// </summary>
 public class SystemHUD : MonoBehaviour
 {
-    public bool TelegramActive;
-    public bool QuestDonePanelActive;
-    public PauseHUDState CurrentPauseHUDState;
-    public RepechageHUDState CurrentRepechageHUDState;
-    public GameOverHUDState CurrentGemeOverHUDState;
     public GameObject PausePanel;
     public GameObject PauseButton;
     public GameObject RepechagePanel;
     public Text RepechageTimeText;
     public GameObject QuestDonePanel;
+    public Text QuestTitlesText;
     public GameObject TelegramPanel;
     public GameObject GameOverPage;
     public Text MatchCoinText;
@@ -24,4 +20,154 @@ public class SystemHUD : MonoBehaviour
     public EasterEggRewardUIBase MyEasterEggGiftPage;
     public LeagueEndOfLeaguePage EndOfLeaguePage;
     public LeagueRankingPage LeageRankingPage;
+
+    // CoreManager writes the HUD states every frame: they act only on a change. Out of the enums'
+    // range at first, so that the first write applies.
+    PauseHUDState _pause = (PauseHUDState)(-1);
+    RepechageHUDState _repechage = (RepechageHUDState)(-1);
+    GameOverHUDState _gameOver = (GameOverHUDState)(-1);
+    bool _repechageOpen;
+    float _repechageLeft;
+
+    public bool TelegramActive
+    {
+        get { return TelegramPanel.activeSelf; }
+        set { TelegramPanel.SetActive(value); }
+    }
+
+    // Shows the titles of the quests completed in this match, one a line.
+    public bool QuestDonePanelActive
+    {
+        get { return QuestDonePanel.activeSelf; }
+        set
+        {
+            if (value)
+                QuestTitlesText.text = string.Join("\n", QuestManager.Instance.CompletedQuests.ConvertAll(q => q.Title));
+            QuestDonePanel.SetActive(value);
+        }
+    }
+
+    public PauseHUDState CurrentPauseHUDState
+    {
+        get { return _pause; }
+        set
+        {
+            if (_pause == value)
+                return;
+            _pause = value;
+            PauseButton.SetActive(value == PauseHUDState.Resume);
+            PausePanel.SetActive(value == PauseHUDState.Pause);
+        }
+    }
+
+    public RepechageHUDState CurrentRepechageHUDState
+    {
+        get { return _repechage; }
+        set
+        {
+            if (_repechage == value)
+                return;
+            _repechage = value;
+            _repechageOpen = value == RepechageHUDState.Show;
+            _repechageLeft = NecessaryInfo.Instance.RepechargeWaitTime;
+            RepechageTimeText.text = Mathf.CeilToInt(_repechageLeft).ToString();
+            RepechagePanel.SetActive(_repechageOpen);
+        }
+    }
+
+    public GameOverHUDState CurrentGemeOverHUDState
+    {
+        get { return _gameOver; }
+        set
+        {
+            if (_gameOver == value)
+                return;
+            _gameOver = value;
+            if (value == GameOverHUDState.Show)
+                MatchCoinText.text = CoreManager.Instance.MatchCoin.ToString();
+            GameOverPage.SetActive(value == GameOverHUDState.Show);
+        }
+    }
+
+    void Update()
+    {
+        if (!_repechageOpen)
+            return;
+        _repechageLeft -= Time.deltaTime;
+        RepechageTimeText.text = Mathf.CeilToInt(Mathf.Max(0, _repechageLeft)).ToString();
+        if (_repechageLeft <= 0)
+            RefuseRepechage();
+    }
+
+    public void Pause()
+    {
+        if (_pause == PauseHUDState.Resume)
+            CoreManager.Instance.CurrentGameState = GameState.Pause;
+    }
+
+    public void Resume()
+    {
+        if (_pause == PauseHUDState.Pause)
+            CoreManager.Instance.CurrentGameState = GameState.Play;
+    }
+
+    public void PayRepechage()
+    {
+        if (!_repechageOpen)
+            return;
+        int price = NecessaryInfo.Instance.RepechargePayCoinPrice;
+        if (MainManager.Instance.Coin < price)
+        {
+            SubDialogSystem.Instance.ShowSubDialog(SubDialogTypes.NotEnoughCoin);
+            return;
+        }
+        MainManager.Instance.Coin -= price;
+        CloseRepechage();
+        CoreManager.Instance.TryAgain();
+    }
+
+    // Also the countdown's end. CoreManager does not reset the Repechage state in every following
+    // game state (EasterEgg, Telegram), so the panel is closed here and the end sequence starts once.
+    public void RefuseRepechage()
+    {
+        if (!_repechageOpen)
+            return;
+        CloseRepechage();
+        CoreManager.Instance.CheckEasterEggGiftAvailbe();
+    }
+
+    void CloseRepechage()
+    {
+        _repechageOpen = false;
+        RepechagePanel.SetActive(false);
+    }
+
+    public void CloseQuestPanel()
+    {
+        if (!QuestDonePanelActive)
+            return;
+        QuestDonePanelActive = false;
+        CoreManager.Instance.EndQuestDonePanel();
+    }
+
+    public void CloseTelegram()
+    {
+        if (!TelegramActive)
+            return;
+        TelegramActive = false;
+        CoreManager.Instance.GoGameOverStaff2();
+    }
+
+    // The scene fade runs on scaled time, so a page that leaves from a paused game must restart time.
+    public void GoMenu()
+    {
+        Time.timeScale = 1;
+        SceneLoader.Instance.Load(Scenes.Menu);
+    }
+
+    public void PlayAgain()
+    {
+        Time.timeScale = 1;
+        SceneLoader.Instance.Load(Scenes.Map);
+    }
 }

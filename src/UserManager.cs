@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using GameServer;
 using UnityEngine;
 
 /// <summary>
@@ -22,8 +23,26 @@ public class UserManager : MonoBehaviour
 
     static UserManager _refrence = null;
     public static UserManager Instance { get { return _refrence; } }
-    void Awake() { _refrence = this; }
-    void OnDisable() { Destroy(_refrence); }
+
+    void Awake()
+    {
+        _refrence = this;
+        SoldatroGames.LeagueSystem.OnInitialize += LeagueSystem_OnInitialize;
+        MyUsers.Name = PlayerData.GetString("UserName", "");
+        MyUsers.Level = PlayerData.GetInt("UserLevel", 0);
+        CurrentLoginState = LoginState.Offline;
+        if (MyUsers.Name != "")
+        {
+            Server.Register(MyUsers.Name);
+            CurrentLoginState = LoginState.Online;
+        }
+    }
+
+    void OnDisable()
+    {
+        SoldatroGames.LeagueSystem.OnInitialize -= LeagueSystem_OnInitialize;
+        Destroy(_refrence);
+    }
 
     public static LoginState CurrentLoginState;
     public User MyUsers;
@@ -35,7 +54,44 @@ public class UserManager : MonoBehaviour
     /// </summary>
     public event Action<int> OnServerResponse;
 
-    public void FriendRequest(int number) { }
-    public void GetServerTitleData() { }
-    public void SetAdVideoToServer(int system) { }
+    void LeagueSystem_OnInitialize()
+    {
+        LeagueSystemInit = true;
+    }
+
+    /// <summary>
+    /// The login page's button: saves the name, registers it with the server and opens the Menu's first page.
+    /// </summary>
+    public void Login(string name)
+    {
+        MyUsers.Name = name;
+        PlayerData.SetString("UserName", name);
+        Server.Register(name);
+        CurrentLoginState = LoginState.Online;
+        if (MenuScene.Instance)
+            MenuScene.Instance.ChangePanel(UIPanel.FirstPage);
+    }
+
+    public void FriendRequest(int number)
+    {
+        Server.FriendRequest(MyUsers.Name, number, code =>
+        {
+            if (OnServerResponse != null)
+                OnServerResponse(code);
+        });
+    }
+
+    public void GetServerTitleData()
+    {
+        Server.GetTitleData(data =>
+        {
+            GetTitleDataResponseData.Data = data;
+            GetTitleDataUpdated = true;
+        });
+    }
+
+    public void SetAdVideoToServer(int system)
+    {
+        Server.ReportAdView(MyUsers.Name, system);
+    }
 }

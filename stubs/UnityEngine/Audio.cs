@@ -41,6 +41,8 @@ public class Animator : Behaviour
     readonly Dictionary<string, object> values = new();
     List<(string p, object v, float d, Action a)> events = new List<(string, object, float, Action)>();
     public float speed = 1;
+    // EXTRA: an event with parameter "" fires when the animator turns enabled (a clip that plays on start).
+    public new bool enabled { get => _enabled; set { bool on = value && !_enabled; _enabled = value; if (on) Set("", true); } }
     public void SetBool(string name, bool value) => Set(name, value);
     public bool GetBool(string name) => values.TryGetValue(name, out var v) && v is bool b && b;
     public void SetInteger(string name, int value) => Set(name, value);

@@ -1,0 +1,23 @@
+using System;
+
+/// <summary>
+/// The game's start: boots to the Menu, then reads one command a line until quit or the end of input.
+/// </summary>
+public static class Program
+{
+    public static void Main()
+    {
+        using (GameConsole console = new GameConsole(Console.Out))
+        {
+            console.Boot();
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                if (Console.IsInputRedirected)
+                    Console.WriteLine("> " + line);
+                if (!console.Run(line))
+                    break;
+            }
+        }
+    }
+}

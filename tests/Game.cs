@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Every test drives the one engine (static state): no parallel runs.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// A fresh game for one test: its own saved-data folder, a reset engine, a seeded Random, and the
+/// start's own boot to the Menu. Commands go through the start's console.
+/// </summary>
+public sealed class Game : IDisposable
+{
+    public readonly string DataDir;
+    public readonly StringWriter Output = new StringWriter();
+    public readonly GameConsole Console;
+
+    public Game(int seed = 1)
+    {
+        DataDir = Directory.CreateTempSubdirectory("taxi-test").FullName;
+        Environment.SetEnvironmentVariable("TAXI_DATA_DIR", DataDir);
+        Engine.Reset();
+        GameServer.Server.Reset();
+        // The league and gift clients' static events still hold the handlers of the last test's objects.
+        foreach (Type t in new[] { typeof(SoldatroGames.FetchGifts), typeof(SoldatroGames.LeagueSystem) })
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
+                if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    f.SetValue(null, null);
+        UnityEngine.Random.InitState(seed);
+        Console = new GameConsole(Output);
+        Console.Boot();
+    }
+
+    /// <summary>Runs console commands; returns what they printed.</summary>
+    public string Run(params string[] lines)
+    {
+        int from = Output.GetStringBuilder().Length;
+        foreach (string l in lines)
+            Console.Run(l);
+        return Output.ToString().Substring(from);
+    }
+
+    public void Frames(int n)
+    {
+        Engine.Frames(n);
+        Console.Flush();
+    }
+
+    /// <summary>Error lines logged so far (exceptions in the game included).</summary>
+    public List<string> Errors => Console.Errors;
+
+    public void Dispose()
+    {
+        Console.Dispose();
+        Engine.Reset();
+        Directory.Delete(DataDir, true);
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class SceneLoadTests
+{
+    // Issue 4: from the start's boot, SceneLoader.Load reaches each scene through its builder.
+    [Fact]
+    public void EverySceneLoadsThroughSceneLoader()
+    {
+        using Game g = new Game();
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        string[,] scenes = { { "Store", "Store" }, { "Map", "Map" }, { "Minigame_Park", "MiniGamePark" }, { "Minigame_LayiBazi", "TopDown" }, { "Menu", "Menu" } };
+        for (int i = 0; i < scenes.GetLength(0); i++)
+        {
+            g.Run("call SceneLoader.Load " + scenes[i, 0], "frames 240");
+            Assert.Equal(scenes[i, 1], SceneManager.GetActiveScene().name);
+            Assert.Equal(scenes[i, 0], SceneLoader.Instance.AvailbeScene.ToString());
+            Assert.False(SceneLoader.Instance.BlackPageGameobject.activeSelf);
+        }
+        Assert.Empty(g.Errors);
+    }
+}
