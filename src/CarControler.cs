@@ -59,7 +59,7 @@ public class CarControler : MonoBehaviour
     public event Action<Passenger> OnWantToDisembarkEvent;
     public event Action<Abuse> OnAbuseProbabiltityEvent;
 
-    bool _brake, _handBrake, _moved, _overspeed, _stopRaised;
+    bool _brake, _handBrake, _moved, _stopRaised;
     float _stopTimer, _metres;
     CarAudioState _audio;
     readonly List<ObstacleCar> _mooiied = new List<ObstacleCar>();
@@ -251,17 +251,10 @@ public class CarControler : MonoBehaviour
 
     void CheckAbuse(float dt)
     {
+        // Every frame over the limit, so that speeding into a section is seen there (CoreManager fines once per section).
         if (Speed * 4 > SpeedLimit)
         {
-            if (!_overspeed)
-            {
-                _overspeed = true;
-                RaiseAbuse(Abuse.Overspeed);
-            }
-        }
-        else
-        {
-            _overspeed = false;
+            RaiseAbuse(Abuse.Overspeed);
         }
         if (Speed > 0)
         {

@@ -585,12 +585,12 @@ public class CoreManager : MonoBehaviour
 
 		Invoke ("DriverContrloer", 0f);
 		if (!MainManager.Instance.MiniGameNoneBrake) {
+			StatisticsData.Instance.AddSdValue (StatisticsData.SDType.PlayCount, 1);
 
 			if (MainManager.Instance.CanPlayTutorial ()) {
 				MainManager.Instance.TutorialShowed = true;
 				StartTutorial ();
 			}
-			StatisticsData.Instance.AddSdValue (StatisticsData.SDType.PlayCount, 1);
 
 		} else {
 			DontCrash_Minigame_NoneBrake = true;

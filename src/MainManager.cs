@@ -338,7 +338,7 @@ public class MainManager : MonoBehaviour
     {
         // Saves the time passed since the last call, then moves the mark forward, so the same span
         // isn't counted twice.
-        Instance.TotalTimePlayed += Time.time - lastGameOverTime;
+        Instance.TotalTimePlayed = PlayerData.GetFloat("TP", 0) + Time.time - lastGameOverTime;
         lastGameOverTime = Time.time;
     }
     public int LastSuggestTime

@@ -12,6 +12,7 @@ public class StoreTabDecorations : MonoBehaviour
     void Start()
     {
         foreach (DataBase.DecorationsType t in Enum.GetValues(typeof(DataBase.DecorationsType)))
-            Instantiate(Prefab).Active(t, this, Content);
+            // Named by type, so the console can press a given row's button (e.g. RadioRow/DecorationsPart).
+            Instantiate(Prefab).Active(t, this, Content).name = t + "Row";
     }
 }

@@ -308,6 +308,9 @@ public sealed class GameConsole : IDisposable
             return v.ToString();
         if (v is IEnumerable e)
             return "[" + string.Join(", ", e.Cast<object>().Select(Format)) + "]";
+        // The game's own data classes (an offer, a quest) show their fields.
+        if (v.GetType().IsClass && !(v is Delegate) && v.GetType().Assembly == typeof(MainManager).Assembly)
+            return "{" + string.Join(", ", v.GetType().GetFields().Select(f => f.Name + " = " + Format(f.GetValue(v)))) + "}";
         return Convert.ToString(v, CultureInfo.InvariantCulture);
     }
 }

@@ -195,9 +195,11 @@ public static class MapScene
         border.BorderImage = border.gameObject.AddComponent<Image>();
         BumpNotfication bump = Add<BumpNotfication>("Bump", hud);
         bump.D = Effect(Buttons(bump.transform, "BumpSign", "Speed bump!"));
+        bump.MyAudioSource = Source(bump.gameObject, "BumpNotice");
         Mooii mooii = Add<Mooii>("NearMiss", hud);
         mooii.MyEffectRight = Effect(Buttons(mooii.transform, "NearMissRight", "Close one!"));
         mooii.MyEffectLeft = Effect(Buttons(mooii.transform, "NearMissLeft", "Close one!"));
+        mooii.MyAudioSource = Source(mooii.gameObject, "NearMiss");
         Transform repair = Go("RepairButtons", hud).transform;
         MenuSceneBuild.RepairButtons(repair);
         Text speed = Txt(hud, "Speed");
@@ -330,7 +332,8 @@ public static class MapScene
         page.MyGameObject = page.gameObject;
         Txt(page.transform, "EggGiftTitle", "Open your eggs!");
         page.ParentOfEggs = Go("Eggs", page.transform).AddComponent<RectTransform>();
-        page.Poses = new List<float> { -225, -75, 75, 225 };
+        // Pairs around the centre: an odd count is shifted by Poses[0], which puts its first egg at 0.
+        page.Poses = new List<float> { -75, 75, -225, 225 };
         page.CorrectButtonObj = Go("CollectButton", page.transform, false);
         page.CorrectButtonObjTransform = page.CorrectButtonObj.transform;
         page.CorrectTextButton = Txt(page.CorrectButtonObjTransform, "CollectLabel");

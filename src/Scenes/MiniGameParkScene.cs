@@ -47,7 +47,8 @@ public static class MiniGameParkScene
         for (int i = 0; i < 4; i++)
         {
             pg.Poses[i] = Go("Pose" + i, pg.MapGameObject).At(-3.5f, 0, i == 0 ? -1 : i * 12 - 2).transform;
-            GameObject car = Go("ParkedCar" + i, root);
+            // Parked on its pose from the start, clear of the player's car before RefreshCars runs.
+            GameObject car = Go("ParkedCar" + i, pg.Poses[i]);
             car.Box(1.8f, 1.2f, 4);
             pg.Cars[i] = car.transform;
         }
