@@ -56,9 +56,11 @@ public class MenuScene : MonoBehaviour
 
     private void OnDisable()
     {
-        // Unsubscribes from the MainManager event so the destroyed menu isn't called later. The
-        // other handlers added in Start are not removed here.
+        // Unsubscribes from the events joined in Start so the destroyed menu isn't called later.
         MainManager.Instance.OnEndLeague -= Instance_OnEndLeague;
+        UserManager.Instance.OnServerResponse -= Instance_OnServerResponse;
+        SoldatroGames.FetchGifts.OnCollected -= FetchGifts_OnCollected;
+        SoldatroGames.LeagueSystem.OnInitialize -= LeagueSystem_OnInitialize;
         Destroy(_refrence);
     }
     #endregion

@@ -62,7 +62,7 @@ public class QuestManager : MonoBehaviour
 
     public void GameFinished()
     {
-        // Counted once per match, before the game-over screens ask HasCompletedQuest.
+        // Counted once per match, however often the game-over state is set.
         if (_inMatch)
             Count(QuestType.Play, 1);
         _inMatch = false;

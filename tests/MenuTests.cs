@@ -165,6 +165,14 @@ public class MenuTests
     }
 
     [Fact]
+    public void GiftAfterAnotherMenuVisitPaysOnce()
+    {
+        using Game g = LoggedIn();
+        g.Run("call SceneLoader.Load Store", "frames 240", "call SceneLoader.Load Menu", "frames 240", "call FetchGifts.Collect -1 500");
+        Assert.Equal(1500, (int)MainManager.Instance.Coin);
+    }
+
+    [Fact]
     public void UpdateBonus()
     {
         using Game g = LoggedIn();

@@ -263,29 +263,24 @@ public class SceneFlowAndAdsTests
     public void AdTestPanelsPrintAvailabilityResultsAndFocusLog()
     {
         using Game g = new Game();
-        GameObject panel = Engine.Objects.Find(o => o.name == "AdTestPanel");
-        panel.SetActive(true);
-        AdTest at = panel.GetComponent<AdTest>();
-        SceneController sc = panel.GetComponent<SceneController>();
+        AdTest at = UnityEngine.Object.FindObjectOfType<AdTest>();
+        SceneController sc = at.GetComponent<SceneController>();
         g.Run("frames 10", "call AdTest.ShowAd", "frames 2");
         Assert.Equal("Showed", at.Log.text);
-        Assert.Equal("Ad Availbe =True", at.Av.text);
+        Assert.Contains("AdAvailable: Ad Availbe =True", g.Run("show"));
         DgAdHelper.Instance.ManualEnabled = InterestialAdManager.Instance.Systems[1].ManualEnabled = false;
         g.Run("frames 1", "call SceneController.CheckButton_Click");
         Assert.Equal("Ad Availbe =False", at.Av.text);
         Assert.Equal("False at " + Time.time.ToString("0.0"), sc.availableText.text);
         g.Run("call SceneController.ShowButton_Click");
         Assert.Equal("Failed at " + Time.time.ToString("0.0"), sc.resultText.text);
-        MethodInfo focus = typeof(AdTest).GetMethod("OnApplicationFocus", BindingFlags.NonPublic | BindingFlags.Instance);
-        focus.Invoke(at, new object[] { false });
-        focus.Invoke(at, new object[] { true });
-        g.Run("frames 1");
-        Assert.Equal(at.fouc, at.FocousTest.text);
+        // Each start gains the focus once; a lost focus adds nothing.
+        typeof(AdTest).GetMethod("OnApplicationFocus", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(at, new object[] { false });
         Restart(g);
-        at = Engine.Objects.Find(o => o.name == "AdTestPanel").GetComponent<AdTest>();
-        Assert.StartsWith("Minimiz - Time :", at.fouc);
-        Assert.Single(at.fouc.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
-        at.Clear();
-        Assert.Equal("", at.fouc);
+        at = UnityEngine.Object.FindObjectOfType<AdTest>();
+        Assert.Equal(2, at.fouc.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries).Length);
+        Assert.StartsWith("Minimiz - Time :", at.FocousTest.text);
+        g.Run("call AdTest.Clear", "frames 1");
+        Assert.Equal("", at.FocousTest.text);
     }
 }

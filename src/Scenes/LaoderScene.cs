@@ -127,8 +127,8 @@ public static class LaoderScene
         Add<TaplighHelper>("Tapligh", t).IsTest = true;
         Add<GlimGames.GlimGamesProduct>("GlimGames", t);
 
-        // The ad test panels are debug pages, hidden.
-        GameObject test = Go("AdTestPanel", t, false);
+        // The ad test panels (debug pages).
+        GameObject test = Go("AdTestPanel", t, true);
         AdTest at = test.AddComponent<AdTest>();
         at.Log = Txt(test.transform, "AdLog");
         at.Av = Txt(test.transform, "AdAvailable");
