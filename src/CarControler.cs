@@ -70,7 +70,8 @@ public class CarControler : MonoBehaviour
         {
             Instantiate(prefab, BodyTransform);
         }
-        MyAudio = NecessaryInfo.Instance.CarAudioSources[0].MySource;
+        CarType t = MainManager.Instance.CurrentMacth.Car.MyType;
+        MyAudio = NecessaryInfo.Instance.GetCarAudioSource(t == CarType.TaxiSamand ? CarAudioType.Samand : t == CarType.TaxiPride ? CarAudioType.Pride : CarAudioType.Peugeot).MySource;
     }
 
     bool Drivable
@@ -233,8 +234,9 @@ public class CarControler : MonoBehaviour
                 CoreManager.Instance.StartMovingCar();
             }
             MyZ += d;
+            // Saved every 10 whole metres (each save writes the prefs file).
             _metres += d;
-            if (_metres >= 1)
+            if (_metres >= 10)
             {
                 StatisticsData.Instance.AddSdValue(StatisticsData.SDType.TotalDistance, (int)_metres);
                 _metres -= (int)_metres;

@@ -36,7 +36,6 @@ public class CoinSystem : MonoBehaviour
 
     public void ShowGamePlayCoin()
     {
-        GamePlayCoinText.text = MathHelper.GetStringWithComma(MainManager.Instance.Coin);
         GamePlayCoin.SetActive(true);
         CancelInvoke("HideGamePlayCoin");
         Invoke("HideGamePlayCoin", GamePlayCoinShowTime);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -43,7 +44,13 @@ public class LeagueRewards : MonoBehaviour
     /// </summary>
     public void GetLeagueMatchActive(Action<int> callback)
     {
-        Engine.Later(() => callback(ActiveMatch));
+        StartCoroutine(Answer(callback));
+    }
+
+    IEnumerator Answer(Action<int> callback)
+    {
+        yield return null;
+        callback(ActiveMatch);
     }
 
     public int GetTotal(LeagueType type)

@@ -14,7 +14,6 @@ public class SettingsInformation : MonoBehaviour
     /// The panel's object (not this component's, which must stay active).
     /// </summary>
     public GameObject Panel;
-    public bool RadioIsOn;
 
     public void SetEffective()
     {
@@ -31,6 +30,5 @@ public class SettingsInformation : MonoBehaviour
         // CoreManager.Instance is a destroyed object outside the Map.
         if (CoreManager.Instance)
             CoreManager.Instance.MyRadioPlayer.StopRadio();
-        RadioIsOn = false;
     }
 }

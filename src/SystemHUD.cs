@@ -26,7 +26,6 @@ public class SystemHUD : MonoBehaviour
     PauseHUDState _pause = (PauseHUDState)(-1);
     RepechageHUDState _repechage = (RepechageHUDState)(-1);
     GameOverHUDState _gameOver = (GameOverHUDState)(-1);
-    bool _repechageOpen;
     float _repechageLeft;
 
     public bool TelegramActive
@@ -68,10 +67,9 @@ public class SystemHUD : MonoBehaviour
             if (_repechage == value)
                 return;
             _repechage = value;
-            _repechageOpen = value == RepechageHUDState.Show;
             _repechageLeft = NecessaryInfo.Instance.RepechargeWaitTime;
             RepechageTimeText.text = Mathf.CeilToInt(_repechageLeft).ToString();
-            RepechagePanel.SetActive(_repechageOpen);
+            RepechagePanel.SetActive(value == RepechageHUDState.Show);
         }
     }
 
@@ -91,7 +89,7 @@ public class SystemHUD : MonoBehaviour
 
     void Update()
     {
-        if (!_repechageOpen)
+        if (!RepechagePanel.activeSelf)
             return;
         _repechageLeft -= Time.deltaTime;
         RepechageTimeText.text = Mathf.CeilToInt(Mathf.Max(0, _repechageLeft)).ToString();
@@ -113,7 +111,7 @@ public class SystemHUD : MonoBehaviour
 
     public void PayRepechage()
     {
-        if (!_repechageOpen)
+        if (!RepechagePanel.activeSelf)
             return;
         int price = NecessaryInfo.Instance.RepechargePayCoinPrice;
         if (MainManager.Instance.Coin < price)
@@ -122,7 +120,7 @@ public class SystemHUD : MonoBehaviour
             return;
         }
         MainManager.Instance.Coin -= price;
-        CloseRepechage();
+        RepechagePanel.SetActive(false);
         CoreManager.Instance.TryAgain();
     }
 
@@ -130,16 +128,10 @@ public class SystemHUD : MonoBehaviour
     // game state (EasterEgg, Telegram), so the panel is closed here and the end sequence starts once.
     public void RefuseRepechage()
     {
-        if (!_repechageOpen)
+        if (!RepechagePanel.activeSelf)
             return;
-        CloseRepechage();
-        CoreManager.Instance.CheckEasterEggGiftAvailbe();
-    }
-
-    void CloseRepechage()
-    {
-        _repechageOpen = false;
         RepechagePanel.SetActive(false);
+        CoreManager.Instance.CheckEasterEggGiftAvailbe();
     }
 
     public void CloseQuestPanel()

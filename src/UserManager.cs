@@ -29,7 +29,6 @@ public class UserManager : MonoBehaviour
         _refrence = this;
         SoldatroGames.LeagueSystem.OnInitialize += LeagueSystem_OnInitialize;
         MyUsers.Name = PlayerData.GetString("UserName", "");
-        MyUsers.Level = PlayerData.GetInt("UserLevel", 0);
         CurrentLoginState = LoginState.Offline;
         if (MyUsers.Name != "")
         {

@@ -22,15 +22,21 @@ public sealed class Game : IDisposable
     {
         DataDir = Directory.CreateTempSubdirectory("taxi-test").FullName;
         Environment.SetEnvironmentVariable("TAXI_DATA_DIR", DataDir);
-        Engine.Reset();
         GameServer.Server.Reset();
-        // The league and gift clients' static events still hold the handlers of the last test's objects.
+        Console = new GameConsole(Output);
+        Restart(seed);
+    }
+
+    /// <summary>The program run again on the same saved data (the server keeps its players).</summary>
+    public void Restart(int seed = 0)
+    {
+        Engine.Reset();
+        // A new process: the league and gift clients' static events hold no handlers.
         foreach (Type t in new[] { typeof(SoldatroGames.FetchGifts), typeof(SoldatroGames.LeagueSystem) })
             foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public))
                 if (typeof(Delegate).IsAssignableFrom(f.FieldType))
                     f.SetValue(null, null);
         UnityEngine.Random.InitState(seed);
-        Console = new GameConsole(Output);
         Console.Boot();
     }
 

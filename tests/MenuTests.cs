@@ -18,17 +18,6 @@ public class MenuTests
         return g;
     }
 
-    // The program run again on the same saved data (the server keeps its players).
-    static void Restart(Game g)
-    {
-        Engine.Reset();
-        foreach (Type t in new[] { typeof(SoldatroGames.FetchGifts), typeof(SoldatroGames.LeagueSystem) })
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-                if (typeof(Delegate).IsAssignableFrom(f.FieldType))
-                    f.SetValue(null, null);
-        g.Console.Boot();
-    }
-
     static bool On(string name) => GameObject.Find(name) != null;
     static DT? Dialog() => SubDialogSystem.Instance.Panel.activeSelf ? SubDialogSystem.Instance.CurrentType : null;
     static UIPanel Panel => MenuScene.Instance.CurrentPanel;
@@ -47,7 +36,7 @@ public class MenuTests
         Assert.Equal(UIPanel.FirstPage, Panel);
         g.Run("call FetchGifts.Collect 12 0");
         PlayerInformation.Instance.LastCarSelected = 1;
-        Restart(g);
+        g.Restart();
         Assert.True(Panel == UIPanel.LogoPage && On("LogoPage"));
         Assert.Contains("CarName: Camaro", g.Run("call MenuScene.ChangePanel SelectCar", "frames 40", "show"));
         g.Run("key Escape");
@@ -156,7 +145,7 @@ public class MenuTests
     {
         using Game g = LoggedIn();
         g.Run("call FetchGifts.Collect " + category + " 500");
-        Restart(g);
+        g.Restart();
         DataBase db = DataBase.Instance;
         bool[] b = { MainManager.Instance.Coin == 1500, db.AdsClear.Purchased, db.Drivers[3].Purchased,
             PlayerInformation.Instance.PlayerCar.Exists(c => c.MyType == CarType.PersonalChevroletCamaro),
@@ -178,14 +167,14 @@ public class MenuTests
         using Game g = LoggedIn();
         Assert.Null(Dialog());
         StatisticsData.Instance.AddSdValue(SD.PlayCount, 3);
-        Restart(g);
+        g.Restart();
         Assert.Null(Dialog());
         // An install that played before the bonus existed.
         PlayerPrefs.DeleteKey("E9218141dsghe");
-        Restart(g);
+        g.Restart();
         Assert.True(Dialog() == DT.CustomMessage && SubDialogSystem.Instance.MessageText.text.Contains("500"));
         g.Run(Ok);
-        Restart(g);
+        g.Restart();
         Assert.True(Dialog() == null && MainManager.Instance.Coin == 1500);
     }
 
@@ -210,7 +199,7 @@ public class MenuTests
         g.Run("call SoldatroGames.LeagueSystem.AnnounceResult Group 1");
         Assert.True(!m.LeagueEnded && m.PlayerWinInLeague && m.LeagueWinState == SoldatroGames.LeagueState.Group);
         g.Run("call LeagueEndPageUI.Close", "call SoldatroGames.LeagueSystem.AnnounceResult Championship 3");
-        Restart(g);
+        g.Restart();
         Assert.False(On("LeagueEndPage"));
         Assert.Contains("Rank: 3", g.Run(FirstPage, "show"));
         g.Run("call LeagueEndPageUI.Close");
@@ -251,7 +240,7 @@ public class MenuTests
         Assert.True(Dialog() == DT.NotEnoughCoin && !DataBase.Instance.SecondHandCars[0].SecondHandCarSold);
         g.Run(Ok, "call FetchGifts.Collect -1 600", "call Rozname.Buy");
         Assert.True(MainManager.Instance.Coin == 100 && !On("BuyPanel"));
-        Restart(g);
+        g.Restart();
         g.Run(FirstPage, "frames 40");
         Assert.Contains(PlayerInformation.Instance.PlayerCar, c => c.Name == "UsedPride");
         Assert.True(Ad(0).MyLock.activeSelf && !Ad(0).MyButton.interactable && Ad(0).MyDayere.activeSelf);

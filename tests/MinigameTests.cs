@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -182,9 +181,7 @@ public class MinigameTests
         using Game g = new Game();
         Assert.True(MinigamesData.Instance.GetData(MinigameType.ParkDobl).SaveNewHighScore(5));
         Assert.True(MinigamesData.Instance.GetData(MinigameType.LayiBazi).SaveNewHighScore(3));
-        Engine.Reset();
-        using (GameConsole c = new GameConsole(TextWriter.Null))
-            c.Boot();
+        g.Restart();
         Assert.Equal(5, High(MinigameType.ParkDobl));
         Assert.Equal(3, High(MinigameType.LayiBazi));
     }

@@ -16,19 +16,12 @@ public class SceneFlowAndAdsTests
     static MenuMusic.State Music => MM.MyMenuMusic.CurrentState;
     static float Watched => StatisticsData.Instance.GetValue(StatisticsData.SDType.WatchAdVideo);
 
-    static void Restart(Game g)
-    {
-        Engine.Reset();
-        g.Console.Boot();
-    }
 
     [Fact]
     public void LoadFadesToEachSceneSettingBoardMusicAndTip()
     {
         using Game g = new Game();
-        SettingsInformation.Instance.RadioIsOn = true;
         g.Run("call SceneLoader.Load Store");
-        Assert.False(SettingsInformation.Instance.RadioIsOn);
         Assert.Equal(Scenes.Menu, SL.LastScene);
         Assert.False(Board);
         Assert.True(SL.BlackPageGameobject.activeSelf && SL.ScreenTouchBlock.activeSelf);
@@ -47,10 +40,14 @@ public class SceneFlowAndAdsTests
         Assert.False(SL.MyTips.MyGameObject.activeSelf);
         Assert.False(Board);
         Assert.Equal(MenuMusic.State.Stop, Music);
-        // The first of these loads comes while the Map's fade-out is still running.
+        // The first of these loads comes while the Map's fade-out is still running, and stops its radio.
+        RadioPlayer radio = CoreManager.Instance.MyRadioPlayer;
+        radio.StartRadio();
         foreach (var (s, name) in new[] { ("Menu", "Menu"), ("Minigame_Park", "MiniGamePark"), ("Menu", "Menu"), ("Minigame_LayiBazi", "TopDown") })
         {
-            g.Run("call SceneLoader.Load " + s, "frames 120");
+            g.Run("call SceneLoader.Load " + s);
+            Assert.False(radio && radio.MyAudioSource.isPlaying);
+            g.Run("frames 120");
             Assert.Equal(name, Active);
             Assert.Equal(s == "Menu", Board);
             Assert.Equal(s == "Menu" ? MenuMusic.State.Playing : MenuMusic.State.Stop, Music);
@@ -140,7 +137,7 @@ public class SceneFlowAndAdsTests
         MM.Coin = 70;
         MM.TutorialShowed = false;
         QualitySettings.SetQualityLevel(0);
-        Restart(g);
+        g.Restart();
         Assert.Equal(6, QualitySettings.GetQualityLevel());
         Assert.Equal(70, (int)MM.Coin);
         Assert.True(MM.TutorialShowed);
@@ -276,7 +273,7 @@ public class SceneFlowAndAdsTests
         Assert.Equal("Failed at " + Time.time.ToString("0.0"), sc.resultText.text);
         // Each start gains the focus once; a lost focus adds nothing.
         typeof(AdTest).GetMethod("OnApplicationFocus", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(at, new object[] { false });
-        Restart(g);
+        g.Restart();
         at = UnityEngine.Object.FindObjectOfType<AdTest>();
         Assert.Equal(2, at.fouc.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries).Length);
         Assert.StartsWith("Minimiz - Time :", at.FocousTest.text);

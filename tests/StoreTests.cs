@@ -16,11 +16,6 @@ public class StoreTests
         return g;
     }
 
-    static void Restart(Game g)
-    {
-        Engine.Reset();
-        g.Console.Boot();
-    }
 
     static DecorationsPart Row(DT t) => UnityEngine.Object.FindObjectsOfType<DecorationsPart>().Single(d => d.MyType == t);
 
@@ -51,7 +46,7 @@ public class StoreTests
         foreach (DT t in Enum.GetValues<DT>())
             g.Run("call " + t + "Row/DecorationsPart.Purchase");
         Assert.Equal(0, (int)MainManager.Instance.Coin);
-        Restart(g);
+        g.Restart();
         Assert.All(Enum.GetValues<DT>(), t => Assert.Equal(1, DataBase.Instance.GetDecorationCurrentNumber(t)));
         g.Run("call SceneLoader.Load Store", "frames 90", "call StoreScene.ChangeTab 1", "frames 1");
         Assert.Equal("FM radio", Row(DT.Radio).CurrentNameText.text);
@@ -109,7 +104,7 @@ public class StoreTests
         string o = g.Run("call OfferMaker.MakeOffer", "call OfferMaker.MakeOffer", "call OfferMaker.MakeOffer", "call OfferMaker.MakeOffer");
         Assert.Equal(new[] { "Driver", "Musics", "Horns", "ShopCar" }, Tabs(o));
         Assert.Matches(@"Tab = ShopCar, IdClass = [12], OfferValue = 0\.(05|1|15|2)\}", o);
-        Restart(g);
+        g.Restart();
         Assert.Equal(new[] { "Driver" }, Tabs(g.Run("call SceneLoader.Load Store", "frames 90", "call OfferMaker.MakeOffer")));
     }
 

@@ -49,8 +49,7 @@ public static class LaoderScene
         GameObject black = sl.BlackPageGameobject = Go("BlackPage", sl.transform, false);
         Animator fade = sl.BlackPageAnimator = black.AddComponent<Animator>();
         fade.AddEvent("Show", true, 0.5f, sl.EndShowing);
-        // A fade-out cut short by a new Load (Show true again) never reaches its end event.
-        fade.AddEvent("Show", false, 0.5f, () => { if (!fade.GetBool("Show")) sl.DeactiveBlackPage(); });
+        fade.AddEvent("Show", false, 0.5f, sl.DeactiveBlackPage);
         sl.ScreenTouchBlock = Go("ScreenTouchBlock", sl.transform, false);
         Tip tip = sl.MyTips = Add<Tip>("Tip", sl.transform);
         tip.MyGameObject = Go("TipPage", tip.transform, false);
@@ -229,7 +228,7 @@ public static class LaoderScene
         };
     }
 
-    public static CarAudioSource EngineClips(string name)
+    static CarAudioSource EngineClips(string name)
     {
         return new CarAudioSource
         {

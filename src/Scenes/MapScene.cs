@@ -248,7 +248,6 @@ public static class MapScene
         car.CarTransform = car.transform;
         car.BodyTransform = Go("Body", car.transform).transform;
         car.BodyAnimator = car.BodyTransform.gameObject.AddComponent<Animator>();
-        car.MyAudio = LaoderScene.EngineClips(name);
         ArrowSystem arrows = car.MyArrowSystem = Add<ArrowSystem>("Arrows", car.transform);
         arrows.ArrowRight = Go("ArrowRight", arrows.transform, false);
         arrows.ArrowLeft = Go("ArrowLeft", arrows.transform, false);

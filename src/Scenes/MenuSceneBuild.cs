@@ -92,7 +92,7 @@ public static class MenuSceneBuild
     static Animator Fader(GameObject page)
     {
         Animator a = page.AddComponent<Animator>();
-        a.AddEvent("Show", false, 0.3f, () => { if (!a.GetBool("Show")) page.SetActive(false); });
+        a.AddEvent("Show", false, 0.3f, () => page.SetActive(false));
         return a;
     }
 

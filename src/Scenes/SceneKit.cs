@@ -67,7 +67,7 @@ public static class SceneKit
     public static Animator Shows(this Animator a, string param, GameObject g)
     {
         a.AddEvent(param, true, 0, () => g.SetActive(true));
-        a.AddEvent(param, false, 0.3f, () => { if (!a.GetBool(param)) g.SetActive(false); });
+        a.AddEvent(param, false, 0.3f, () => g.SetActive(false));
         return a;
     }
 

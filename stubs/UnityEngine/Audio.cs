@@ -54,13 +54,14 @@ public class Animator : Behaviour
     public void ResetTrigger(string name) => values[name] = false;
     public void Play(string stateName) { }
     public void Rebind() => values.Clear();
-    // EXTRA: stands in for a clip's event: when `parameter` is set to `value`, `callback` runs `delay` seconds of scaled time later.
+    // EXTRA: stands in for a clip's event: when `parameter` is set to `value`, `callback` runs `delay` seconds of scaled time later,
+    // unless the parameter took another value meanwhile (the clip was cut short).
     public void AddEvent(string parameter, object value, float delay, Action callback) => events.Add((parameter, value, delay, callback));
     void Set(string name, object v)
     {
         values[name] = v;
         foreach (var e in events.ToArray())
-            if (e.p == name && Same(e.v, v)) Engine.AddTimer(null, null, e.d, -1, () => { if (!destroyed && go.activeInHierarchy) e.a(); }, anim: true);
+            if (e.p == name && Same(e.v, v)) Engine.AddTimer(null, null, e.d, -1, () => { if (!destroyed && go.activeInHierarchy && Same(values[e.p], e.v)) e.a(); }, anim: true);
     }
     static bool Same(object a, object b) => Equals(a, b) || a is int or float or double && b is int or float or double && Convert.ToDouble(a) == Convert.ToDouble(b);
     internal override void CopyFrom(Component src, Dictionary<Object, Object> map)
