@@ -1,4 +1,4 @@
-// Stand-in for the Soldatro Games phone keypad: digits pressed make a number that is dialled.
+// Stand-in for the Soldatro Games phone keypad: a number dialled is passed to OnDial.
 using System;
 using UnityEngine;
 namespace SoldatroGames
@@ -6,20 +6,6 @@ namespace SoldatroGames
     public class Phone : MonoBehaviour
     {
         public event Action<string> OnDial;
-        public string Number = "";
-        public void Press(string digit)
-        {
-            Number += digit;
-        }
-        public void Clear()
-        {
-            Number = "";
-        }
-        public void Dial()
-        {
-            OnDial?.Invoke(Number);
-            Clear();
-        }
         public void Dial(string number)
         {
             OnDial?.Invoke(number);

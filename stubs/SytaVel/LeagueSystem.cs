@@ -28,7 +28,6 @@ namespace SytaVel
     }
     public class LeaguePlayer
     {
-        public string Name;
         public int Score;
     }
 }

@@ -12,7 +12,7 @@ public static class Tapsell
     public static void setRewardListener(Action<TapsellAdFinishedResult> listener) { rewardListener = listener; }
     public static void requestAd(string zoneId, bool cached, Action<TapsellResult> onAdAvailable, Action<string> onNoAdAvailable, Action<TapsellError> onError, Action<string> onNoNetwork, Action<TapsellResult> onExpiring)
     {
-        var ad = new TapsellResult { adId = "tapsell-" + (++lastId), zoneId = zoneId };
+        var ad = new TapsellResult { adId = "tapsell-" + (++lastId) };
         Engine.Later(() =>
         {
             ads[ad.adId] = (ad, onExpiring);
@@ -21,12 +21,9 @@ public static class Tapsell
     }
     public static void showAd(string adId, TapsellShowOptions options)
     {
-        var result = new TapsellAdFinishedResult { adId = adId };
-        if (adId != null && ads.Remove(adId, out var a))
-        {
-            result.zoneId = a.ad.zoneId;
+        var result = new TapsellAdFinishedResult();
+        if (adId != null && ads.Remove(adId, out _))
             result.completed = true;
-        }
         Engine.Later(() => rewardListener?.Invoke(result));
     }
     // EXTRA: the ad's validity runs out; its request's onExpiring is told.
@@ -47,16 +44,12 @@ public class TapsellShowOptions
 public class TapsellResult
 {
     public string adId;
-    public string zoneId;
 }
 public class TapsellAdFinishedResult
 {
-    public string adId;
-    public string zoneId;
     public bool completed;
     public bool rewarded;
 }
 public class TapsellError
 {
-    public string message;
 }

@@ -19,22 +19,14 @@ public class AudioClip : Object
 public class AudioSource : Behaviour
 {
     public AudioClip clip;
-    public float pitch = 1, volume = 1;
+    public float pitch = 1;
     public bool mute, loop;
-    float start, end = -1, shotEnd = -1;
-    bool paused;
-    public bool isPlaying => isActiveAndEnabled && !paused && (end >= 0 && (loop || Time.unscaledTime < end) || Time.unscaledTime < shotEnd);
-    public void Play() { if (clip == null) return; start = Time.unscaledTime; end = start + clip.length; paused = false; }
-    public void Stop() { end = shotEnd = -1; paused = false; }
-    public void Pause() => paused = true;
+    float end = -1, shotEnd = -1;
+    public bool isPlaying => isActiveAndEnabled && (end >= 0 && (loop || Time.unscaledTime < end) || Time.unscaledTime < shotEnd);
+    public void Play() { if (clip == null) return; end = Time.unscaledTime + clip.length; }
+    public void Stop() { end = shotEnd = -1; }
     public void PlayOneShot(AudioClip c) { if (c != null) shotEnd = Math.Max(shotEnd, Time.unscaledTime + c.length); }
-    public float time
-    {
-        get { float len = clip?.length ?? 0; return end < 0 || len <= 0 ? 0 : (Time.unscaledTime - start) % len; }
-        set { if (clip == null) return; start = Time.unscaledTime - value; end = start + clip.length; }
-    }
 }
-public class AudioListener : Behaviour { }
 
 public class Animator : Behaviour
 {
@@ -46,14 +38,8 @@ public class Animator : Behaviour
     public void SetBool(string name, bool value) => Set(name, value);
     public bool GetBool(string name) => values.TryGetValue(name, out var v) && v is bool b && b;
     public void SetInteger(string name, int value) => Set(name, value);
-    public int GetInteger(string name) => values.TryGetValue(name, out var v) && v is int i ? i : 0;
-    public void SetFloat(string name, float value) => Set(name, value);
-    public float GetFloat(string name) => values.TryGetValue(name, out var v) && v is float f ? f : 0;
-    // A trigger stays set (reads true) until ResetTrigger.
+    // A trigger stays set (reads true through GetBool).
     public void SetTrigger(string name) => Set(name, true);
-    public void ResetTrigger(string name) => values[name] = false;
-    public void Play(string stateName) { }
-    public void Rebind() => values.Clear();
     // EXTRA: stands in for a clip's event: when `parameter` is set to `value`, `callback` runs `delay` seconds of scaled time later,
     // unless the parameter took another value meanwhile (the clip was cut short).
     public void AddEvent(string parameter, object value, float delay, Action callback) => events.Add((parameter, value, delay, callback));
@@ -61,7 +47,7 @@ public class Animator : Behaviour
     {
         values[name] = v;
         foreach (var e in events.ToArray())
-            if (e.p == name && Same(e.v, v)) Engine.AddTimer(null, null, e.d, -1, () => { if (!destroyed && go.activeInHierarchy && Same(values[e.p], e.v)) e.a(); }, anim: true);
+            if (e.p == name && Same(e.v, v)) Engine.AddTimer(null, null, e.d, () => { if (!destroyed && go.activeInHierarchy && Same(values[e.p], e.v)) e.a(); }, anim: true);
     }
     static bool Same(object a, object b) => Equals(a, b) || a is int or float or double && b is int or float or double && Convert.ToDouble(a) == Convert.ToDouble(b);
     internal override void CopyFrom(Component src, Dictionary<Object, Object> map)
@@ -96,10 +82,4 @@ public class AnimationCurve
             }
         return keys[keys.Length - 1].value;
     }
-}
-
-public class Animation : Behaviour
-{
-    public bool Play() => true;
-    public bool Play(string animation) => true;
 }

@@ -30,9 +30,10 @@ public static class Engine
             Time.deltaTime = dt * Time.timeScale; Time.time += Time.deltaTime;
             objs.RemoveAll(o => o.destroyed); comps.RemoveAll(c => c.destroyed);
             timers.RemoveAll(t => t.dead); routines.RemoveAll(c => c.done);
-            Triggers();
             var all = comps.ToArray();
+            // As in Unity, a new script's Start comes before the physics step (triggers), then Update.
             foreach (var c in all) if (c is MonoBehaviour b && b.onEnabled && !b.started && !b.destroyed) { b.started = true; Send(b, "Start"); }
+            Triggers();
             foreach (var c in all) if (c is MonoBehaviour b && b.onEnabled && b.started && !b.destroyed) Send(b, "Update");
             RunTimers(false);
             RunRoutines(false);
@@ -73,7 +74,7 @@ public static class Engine
 
     public static void Prefab(GameObject go) => go.asset = true;
 
-    public static void Later(Action a, float seconds = 0) => AddTimer(null, null, seconds, -1, a, unscaled: true);
+    public static void Later(Action a, float seconds = 0) => AddTimer(null, null, seconds, a, unscaled: true);
 
     internal static IEnumerable<Object> Found(Type t) => typeof(GameObject).IsAssignableFrom(t)
         ? objs.Where(g => g.Live) : comps.Where(c => !c.destroyed && t.IsInstanceOfType(c) && c.go.Live);
@@ -236,10 +237,10 @@ public static class Engine
         return n;
     }
 
-    // Timers: Invoke, Destroy(o, t), Later, animator events.
-    internal static Timer AddTimer(MonoBehaviour owner, string name, float t, float repeat, Action a, bool unscaled = false, bool anim = false)
+    // Timers: Invoke, Later, animator events.
+    internal static Timer AddTimer(MonoBehaviour owner, string name, float t, Action a, bool unscaled = false, bool anim = false)
     {
-        var x = new Timer { owner = owner, name = name, repeat = repeat, act = a, unscaled = unscaled, anim = anim, frame = Time.frameCount };
+        var x = new Timer { owner = owner, name = name, act = a, unscaled = unscaled, anim = anim, frame = Time.frameCount };
         x.due = (unscaled ? Time.unscaledTime : Time.time) + t;
         timers.Add(x);
         return x;
@@ -251,7 +252,7 @@ public static class Engine
         {
             if (x.dead || (object)x.owner != null && x.owner.destroyed) { x.dead = true; continue; }
             if ((x.unscaled ? Time.unscaledTime : Time.time) < x.due || !anim && Time.frameCount <= x.frame) continue;
-            if (x.repeat >= 0) { x.due += x.repeat; x.frame = Time.frameCount; } else x.dead = true;
+            x.dead = true;
             try { x.act(); } catch (Exception e) { Debug.LogError(e.ToString()); }
         }
     }
@@ -281,8 +282,6 @@ public static class Engine
                 case IEnumerator n: c.stack.Push(n); continue;
                 case Coroutine o: c.ready = () => o.done; break;
                 case WaitForSeconds w: { float end = Time.time + w.seconds; c.ready = () => Time.time >= end; break; }
-                case WaitForSecondsRealtime w: { float end = Time.unscaledTime + w.seconds; c.ready = () => Time.unscaledTime >= end; break; }
-                case WaitUntil w: c.ready = w.predicate; break;
                 case WaitForEndOfFrame _: c.eof = true; break;
             }
             return;
@@ -335,7 +334,7 @@ public static class Engine
     }
 }
 
-internal class Timer { public MonoBehaviour owner; public string name; public float due, repeat; public bool unscaled, anim, dead; public int frame; public Action act; }
+internal class Timer { public MonoBehaviour owner; public string name; public float due; public bool unscaled, anim, dead; public int frame; public Action act; }
 
 public class YieldInstruction { }
 public sealed class Coroutine : YieldInstruction
@@ -347,6 +346,4 @@ public sealed class Coroutine : YieldInstruction
     internal Func<bool> ready; // null: the next frame
 }
 public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-public sealed class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float time) { seconds = time; } }
 public sealed class WaitForEndOfFrame : YieldInstruction { }
-public sealed class WaitUntil : YieldInstruction { internal Func<bool> predicate; public WaitUntil(Func<bool> predicate) { this.predicate = predicate; } }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's input (no devices): keys, one finger (also mouse button 0), set by the start and tests; edges last one frame.
+// Stand-in for Unity's input (no devices): keys and one finger, set by the start and tests; edges last one frame.
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -30,12 +30,6 @@ public static class Input
     public static bool GetKeyUp(KeyCode key) => ups.Contains(key);
     public static int touchCount => touch == null ? 0 : 1;
     public static Touch GetTouch(int index) => touch.Value;
-    public static Touch[] touches => touch == null ? new Touch[0] : new[] { touch.Value };
-    public static Vector3 mousePosition { get; private set; }
-    static bool Phase(int button, TouchPhase p) => button == 0 && touch?.phase == p;
-    public static bool GetMouseButton(int button) => button == 0 && touch != null && touch.Value.phase != TouchPhase.Ended && touch.Value.phase != TouchPhase.Canceled;
-    public static bool GetMouseButtonDown(int button) => Phase(button, TouchPhase.Began);
-    public static bool GetMouseButtonUp(int button) => Phase(button, TouchPhase.Ended);
 
     public static void SetKey(KeyCode key, bool down) { if (down ? held.Add(key) : held.Remove(key)) (down ? downs : ups).Add(key); }
     public static void SetTouch(Vector2 screenPos)
@@ -49,7 +43,6 @@ public static class Input
             t.position = screenPos;
             touch = t;
         }
-        mousePosition = screenPos;
     }
     public static void ReleaseTouch() { if (touch != null) { var t = touch.Value; t.phase = TouchPhase.Ended; touch = t; } }
 
@@ -61,5 +54,5 @@ public static class Input
         if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) touch = null;
         else { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touch = t; }
     }
-    internal static void Clear() { held.Clear(); downs.Clear(); ups.Clear(); touch = null; mousePosition = Vector3.zero; }
+    internal static void Clear() { held.Clear(); downs.Clear(); ups.Clear(); touch = null; }
 }

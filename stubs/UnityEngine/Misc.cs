@@ -13,7 +13,6 @@ public static class Time
     public static float deltaTime { get; internal set; }
     public static float unscaledTime { get; internal set; }
     public static float unscaledDeltaTime { get; internal set; }
-    public static float realtimeSinceStartup => unscaledTime;
     public static int frameCount { get; internal set; }
     public static float timeScale { get; set; } = 1;
     internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; }
@@ -36,7 +35,6 @@ public static class Application
 {
     public static string version { get; set; } = "130";
     public static int targetFrameRate { get; set; } = -1;
-    public static bool isPlaying => true;
     public static bool QuitRequested { get; set; }
     public static string persistentDataPath
     {
@@ -55,7 +53,6 @@ public sealed class Screen
     public static int height { get; set; } = 720;
     public static float dpi { get; set; } = 160;
     public static int sleepTimeout { get; set; }
-    public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; }
 }
 
 public static class QualitySettings
@@ -96,15 +93,12 @@ public static class PlayerPrefs
     public static void SetInt(string key, int value) => Set(key, "int", value.ToString(CultureInfo.InvariantCulture));
     public static void SetFloat(string key, float value) => Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
     public static void SetString(string key, string value) => Set(key, "string", value);
-    public static bool HasKey(string key) => D.ContainsKey(key);
     public static void DeleteKey(string key) { if (D.Remove(key)) Save(); }
-    public static void DeleteAll() { D.Clear(); Save(); }
 }
 
 public static class Resources
 {
     public static Object Load(string path) => null;
-    public static T Load<T>(string path) where T : Object => null;
 }
 
 public static class Random
@@ -119,12 +113,7 @@ public static class Random
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 public sealed class HideInInspector : Attribute { }
 [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public abstract class PropertyAttribute : Attribute { }
-public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-public class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-public class RangeAttribute : PropertyAttribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
-public class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-public class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
+public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+public class MultilineAttribute : PropertyAttribute { }
+public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
 public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-public sealed class RequireComponent : Attribute { internal readonly Type[] types; public RequireComponent(params Type[] requiredComponents) { types = requiredComponents; } }

@@ -13,7 +13,6 @@ public class Object
     internal bool destroyed, dying;
     string _name = "";
     public virtual string name { get => _name; set => _name = value; }
-    public int GetInstanceID() => id;
     internal Object CloneRaw() { var c = (Object)MemberwiseClone(); c.id = ++lastId; return c; }
     public override string ToString() => name + " (" + GetType().FullName + ")";
     public override int GetHashCode() => id;
@@ -23,14 +22,11 @@ public class Object
     public static bool operator !=(Object a, Object b) => !(a == b);
     public static implicit operator bool(Object o) => !Dead(o);
     public static void Destroy(Object o) => Engine.Destroy(o);
-    public static void Destroy(Object o, float t) { if (!Dead(o)) Engine.AddTimer(null, null, t, -1, () => Engine.Destroy(o)); }
     public static void DontDestroyOnLoad(Object o) { var g = o as GameObject ?? (o as Component)?.go; if (g) g.transform.root.go.kept = true; }
     public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original, null);
     public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Engine.Instantiate(original, parent);
-    public static Object Instantiate(Object original) => Engine.Instantiate(original, null);
     public static T FindObjectOfType<T>() where T : Object => Engine.Found(typeof(T)).OfType<T>().FirstOrDefault();
     public static T[] FindObjectsOfType<T>() where T : Object => Engine.Found(typeof(T)).OfType<T>().ToArray();
-    public static Object FindObjectOfType(Type t) => Engine.Found(t).FirstOrDefault();
 }
 
 public sealed class GameObject : Object
@@ -40,7 +36,6 @@ public sealed class GameObject : Object
     public Transform transform { get; private set; }
     public string tag { get; set; } = "Untagged";
     public int layer { get; set; }
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name, params Type[] components)
     {
         this.name = name;
@@ -55,13 +50,10 @@ public sealed class GameObject : Object
     public bool activeSelf => active;
     public bool activeInHierarchy => active && (transform.parentT == null || transform.parentT.go.activeInHierarchy);
     public void SetActive(bool v) { if (active == v) return; active = v; Engine.SyncTree(this); }
-    public bool CompareTag(string t) => tag == t;
     public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
     public Component AddComponent(Type t)
     {
         if (typeof(Transform).IsAssignableFrom(t)) return t.IsInstanceOfType(transform) ? transform : ReplaceTransform(t);
-        foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
-            foreach (var rt in r.types) if (!GetComponent(rt)) AddComponent(rt);
         var c = Attach((Component)Activator.CreateInstance(t, true));
         Engine.Fill(c, 0);
         if (c is MonoBehaviour b) Engine.Sync(b);
@@ -92,11 +84,8 @@ public class Component : Object
     public Transform transform => go.transform;
     public override string name { get => go.name; set => go.name = value; }
     public string tag { get => go.tag; set => go.tag = value; }
-    public bool CompareTag(string t) => go.tag == t;
     public T GetComponent<T>() => go.GetComponent<T>();
-    public Component GetComponent(Type t) => go.GetComponent(t);
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     // Copies stand-in state that is not in serialized fields (Instantiate).
     internal virtual void CopyFrom(Component src, Dictionary<Object, Object> map) { }
 }
@@ -110,14 +99,9 @@ public class Behaviour : Component
 public class MonoBehaviour : Behaviour
 {
     internal bool awoken, onEnabled, started;
-    public void Invoke(string methodName, float time) => Engine.AddTimer(this, methodName, time, -1, () => Engine.Send(this, methodName));
-    public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.AddTimer(this, methodName, time, repeatRate, () => Engine.Send(this, methodName));
-    public void CancelInvoke() { foreach (var t in Engine.timers) if (ReferenceEquals(t.owner, this)) t.dead = true; }
+    public void Invoke(string methodName, float time) => Engine.AddTimer(this, methodName, time, () => Engine.Send(this, methodName));
     public void CancelInvoke(string methodName) { foreach (var t in Engine.timers) if (ReferenceEquals(t.owner, this) && t.name == methodName) t.dead = true; }
-    public bool IsInvoking(string methodName) => Engine.timers.Any(t => !t.dead && ReferenceEquals(t.owner, this) && t.name == methodName);
     public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-    public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-    public void StopAllCoroutines() { foreach (var c in Engine.routines) if (ReferenceEquals(c.owner, this)) c.done = true; }
 }
 
 public enum Space { World, Self }
@@ -131,14 +115,10 @@ public class Transform : Component, IEnumerable
     public Vector3 localPosition { get => lp; set => lp = value; }
     public Quaternion localRotation { get => lr; set => lr = value; }
     public Vector3 localScale { get => ls; set => ls = value; }
-    public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
     public Vector3 position { get => parentT == null ? lp : parentT.TransformPoint(lp); set => lp = parentT == null ? value : parentT.InverseTransformPoint(value); }
     public Quaternion rotation { get => parentT == null ? lr : parentT.rotation * lr; set => lr = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
-    public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 lossyScale => parentT == null ? ls : Vector3.Scale(parentT.lossyScale, ls);
     public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
     public Vector3 TransformPoint(Vector3 p) { var v = lp + lr * Vector3.Scale(ls, p); return parentT == null ? v : parentT.TransformPoint(v); }
     public Vector3 InverseTransformPoint(Vector3 p)
     {
@@ -149,14 +129,6 @@ public class Transform : Component, IEnumerable
     static float Div(float a, float b) => b == 0 ? 0 : a / b;
     public Transform parent { get => parentT; set => SetParent(value); }
     public Transform root => parentT == null ? this : parentT.root;
-    public int childCount => children.Count;
-    public Transform GetChild(int index) => children[index];
-    public Transform Find(string n)
-    {
-        var t = this;
-        foreach (var part in n.Split('/')) if ((t = t.children.FirstOrDefault(c => c.name == part)) == null) return null;
-        return t;
-    }
     public void SetParent(Transform p) => SetParent(p, true);
     public void SetParent(Transform p, bool worldPositionStays)
     {
@@ -173,7 +145,6 @@ public class Transform : Component, IEnumerable
         }
         Engine.SyncTree(go);
     }
-    public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
     public void SetSiblingIndex(int i)
     {
         if (parentT == null) return;
@@ -182,7 +153,6 @@ public class Transform : Component, IEnumerable
         l.Insert(Math.Clamp(i, 0, l.Count), this);
     }
     public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-    public void SetAsFirstSibling() => SetSiblingIndex(0);
     public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
     public void Translate(Vector3 v) => Translate(v, Space.Self);
     public void Translate(Vector3 v, Space relativeTo) => position += relativeTo == Space.World ? v : rotation * v;

@@ -32,8 +32,6 @@ public struct RaycastHit
 {
     public float distance;
     public Collider collider;
-    public Vector3 point;
-    public Transform transform => collider?.transform;
 }
 
 public static class Physics
@@ -45,8 +43,6 @@ public static class Physics
         return hitInfo.collider != null;
     }
     public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = -1) => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
-    public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = -1) => Hits(origin, direction, maxDistance, layerMask).ToArray();
-    public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = -1) => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
 
     // Slab test against every enabled collider of an active object in the mask; a box holding the origin is skipped.
     static List<RaycastHit> Hits(Vector3 o, Vector3 d, float max, int mask)
@@ -68,7 +64,7 @@ public static class Physics
                 t0 = Math.Max(t0, Math.Min(a, e)); t1 = Math.Min(t1, Math.Max(a, e));
                 hit = t0 <= t1;
             }
-            if (hit) hits.Add(new RaycastHit { distance = t0, collider = c, point = o + d * t0 });
+            if (hit) hits.Add(new RaycastHit { distance = t0, collider = c });
         }
         return hits;
     }

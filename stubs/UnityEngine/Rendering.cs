@@ -1,21 +1,11 @@
 // Stand-in for Unity's rendering (no rendering): cameras (orthographic maths), renderers, materials, textures, sprites.
-using System.Linq;
 
 namespace UnityEngine;
 
 public class Camera : Behaviour
 {
-    public bool orthographic;
-    public float orthographicSize = 5, fieldOfView = 60;
-    public static Camera main
-    {
-        get
-        {
-            var cams = Engine.comps.OfType<Camera>().Where(c => !c.destroyed && c._enabled && c.go.Live).ToList();
-            return cams.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? cams.FirstOrDefault();
-        }
-    }
-    // Orthographic along the camera's forward, whatever `orthographic` says.
+    public float orthographicSize = 5;
+    // Orthographic along the camera's forward.
     float K => Screen.height / 2f / orthographicSize;
     public Vector3 WorldToScreenPoint(Vector3 p)
     {
@@ -28,40 +18,17 @@ public class Camera : Behaviour
 
 public class Renderer : Component
 {
-    public bool enabled { get => _enabled; set => _enabled = value; }
     public Material sharedMaterial;
-    public Material material { get => sharedMaterial; set => sharedMaterial = value; }
 }
-public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
+public class SpriteRenderer : Renderer { public Sprite sprite; }
 public class MeshRenderer : Renderer { }
 public class TrailRenderer : Renderer { public float time = 5; }
-public class LineRenderer : Renderer { }
-public class ParticleSystem : Component
-{
-    bool playing;
-    public bool isPlaying => playing;
-    public void Play() => playing = true;
-    public void Stop() => playing = false;
-}
-public class Light : Behaviour { }
+public class ParticleSystem : Component { }
 
 public class Material : Object
 {
     public Texture mainTexture;
-    public Color color = Color.white;
-    public Material() { }
 }
-public class Texture : Object
-{
-    public int width { get; protected set; }
-    public int height { get; protected set; }
-}
-public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
-public class Sprite : Object
-{
-    public Texture2D texture { get; private set; }
-    public Rect rect { get; private set; }
-    public Sprite() { }
-    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
-}
-public class Shader : Object { }
+public class Texture : Object { }
+public class Texture2D : Texture { public Texture2D(int width, int height) { } }
+public class Sprite : Object { }

@@ -8,7 +8,6 @@ namespace UnityEngine.SceneManagement;
 public struct Scene
 {
     public string name { get; internal set; }
-    public int buildIndex { get; internal set; }
 }
 
 public enum LoadSceneMode { Single, Additive }
@@ -25,7 +24,6 @@ public static class SceneManager
         if (i < 0) scenes.Add((name, build)); else scenes[i] = (name, build);
     }
     public static Scene GetActiveScene() => active;
-    public static void LoadScene(int sceneBuildIndex) => LoadScene(scenes[sceneBuildIndex].name);
     // During a frame (or another load) the load waits for the frame's end.
     public static void LoadScene(string sceneName) { pending = sceneName; if (!Engine.busy) Flush(); }
     internal static void Flush()
@@ -41,7 +39,7 @@ public static class SceneManager
                 int i = scenes.FindIndex(s => s.name == n);
                 if (i < 0) { Debug.LogError("Scene '" + n + "' couldn't be loaded because it has not been added to the build settings"); continue; }
                 foreach (var g in Engine.objs.ToArray()) if (g.transform.parentT == null && !g.kept && !g.asset) Engine.Destroy(g);
-                active = new Scene { name = n, buildIndex = i };
+                active = new Scene { name = n };
                 Engine.Build(scenes[i].build);
                 sceneLoaded?.Invoke(active, LoadSceneMode.Single);
             }
