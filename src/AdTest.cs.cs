@@ -56,9 +56,8 @@ public class AdTest : MonoBehaviour
 
     void OnApplicationFocus(bool pauseStatus)
     {
-        // OnApplicationFocus gets true when focus is gained, so despite the text this line is
-        // added on regaining focus.
-        if (pauseStatus)
+        // OnApplicationFocus gets false when focus is lost, when this line is added.
+        if (!pauseStatus)
         {
             fouc += "Minimiz - Time :"+ Time.time +System.Environment.NewLine;
         }

@@ -26,8 +26,8 @@ public class ArrowSystem : MonoBehaviour
             ArrowRight.SetActive(false);
             ArrowLeft.SetActive(true);
         }
-        // Each call queues its own Deactive, so an early timer from an older call can end a newer
-        // hint early.
+        // A newer hint cancels the older call's timer, so it is shown for its own 6 seconds.
+        CancelInvoke("Deactive");
         Invoke("Deactive", 6);        
     }
 

@@ -65,10 +65,6 @@ public class CoreManager : MonoBehaviour
 				MyRadioPlayer.StopRadio ();
 				MyAudioSource.Play ();
 
-				// QuestManager is told the match ended before the game-over screens read quest
-				// results in GoGameOverStaff.
-				QuestManager.Instance.GameFinished ();
-
 				Time.timeScale = 1;
 				MyCameraSystem.ChangeSpeed (1);
 				CarAudioSystem.Instance.Mute ();
@@ -187,6 +183,7 @@ public class CoreManager : MonoBehaviour
 	{
 		// Destroys only the CoreManager component held in the static reference; Instance keeps
 		// pointing at the destroyed object until the next Awake assigns it again.
+		LeagueRewards.Instance.OnAddValue -= Instance_OnAddValue;
 		Destroy(_refrence);
 	}
 
@@ -335,7 +332,7 @@ public class CoreManager : MonoBehaviour
 		MyTutorialClass.MyGameObject.SetActive (false) ;
 	
 
-		// This subscription is added each time Awake runs and is never removed in the code shown.
+		// LeagueRewards outlives the Map: OnDisable leaves this event.
 		LeagueRewards.Instance.OnAddValue += Instance_OnAddValue;
 	}
 
@@ -1032,6 +1029,9 @@ public class CoreManager : MonoBehaviour
 	/// </summary>
 	public void CheckEasterEggGiftAvailbe()
 	{
+		// QuestManager is told the match ended before the game-over screens read quest
+		// results in GoGameOverStaff.
+		QuestManager.Instance.GameFinished ();
 		if (MainManager.Instance.MiniGameNoneBrake == true) {
 			CurrentGameState = GameState.GameOver;
 		} else {

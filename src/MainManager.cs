@@ -281,8 +281,8 @@ public class MainManager : MonoBehaviour
          
 
             // The gameplay coin display is shown only on the Map scene, and only when the balance
-            // goes down. Here the old value is read with a default of 0, not the getter's 1000.
-            if (SceneLoader.Instance.AvailbeScene == Scenes.Map && (PlayerData.GetInt("Coin", 0) > Mathf.Max(0,value)))
+            // goes down. The old value is read with the getter's default of 1000.
+            if (SceneLoader.Instance.AvailbeScene == Scenes.Map && (PlayerData.GetInt("Coin", 1000) > Mathf.Max(0,value)))
             {
                 CoinSystem.Instance.ShowGamePlayCoin();
             }

@@ -425,9 +425,8 @@ public class MenuScene : MonoBehaviour
     #endregion
     private void Update()
     {
-        // GetKey fires every frame while Escape is held, so the exit dialog may be requested
-        // repeatedly.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKeyDown fires once a press, so a held Escape moves back one panel only.
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             switch (CurrentPanel)
             {

@@ -88,8 +88,9 @@ public class NewTire : MonoBehaviour
 	
 	private void _quitTouch(Vector3 pos, int index)
 	{
-		// Runs for every touch end, before the ownership check.
-		FlatTire.Instance.UnSelect();
+		// Lets go only of this tire, by the touch that owns it (a tire on the lent has no owner).
+		if (FlatTire.Instance.SelectedTire == gameObject && (_index == index || _index == -1))
+			FlatTire.Instance.UnSelect();
 		
 		if (_index != index) return;
 		

@@ -174,9 +174,9 @@ public class ObstacleCar : Obstacle
                 CurrentState = ObstacleCarState.Acc;
                 _timeLerp += Time.deltaTime;
                 // The lerp factor is doubled, so full hurry speed is reached after 0.5 seconds;
-                // Mathf.Lerp clamps at 1, which is why the equality test further down is met.
+                // the hurry ends when the factor reaches 1.
                 Speed = Mathf.Lerp(_accSpeedCatch, hurrySpeed, _timeLerp * 2);
-                if (Speed == hurrySpeed)
+                if (_timeLerp * 2 >= 1)
                 {
                     CurrentState = ObstacleCarState.Normal;
                     _accLerp = false;
@@ -188,10 +188,10 @@ public class ObstacleCar : Obstacle
             if (_brakeLerp == true)
             {
                 _timeBrake += Time.deltaTime;
-                // Braking takes one second, with the factor clamped at 1 so that Speed lands
-                // exactly on MinSpeed.
+                // Braking takes one second; it ends when the factor reaches 1, at MinSpeed up to
+                // rounding.
                 Speed = Mathf.Lerp(_brakeSpeedCatch, MinSpeed, _timeBrake);
-                if (Speed == MinSpeed)
+                if (_timeBrake >= 1)
                 {
                     CurrentState = ObstacleCarState.Normal;
                     _brakeLerp = false;

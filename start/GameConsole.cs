@@ -46,12 +46,17 @@ public sealed class GameConsole : IDisposable
         Application.version = Setting("version") ?? Application.version;
         SceneManager.LoadScene("Laoder");
         Engine.Frame();
-        // The program's window gets the focus as it starts, as a player's does.
-        foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
-            b.GetType().GetMethod("OnApplicationFocus", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, new object[] { true });
         SceneLoader.Instance.Load(Scenes.Menu);
         for (int i = 0; i < 600 && !(SceneManager.GetActiveScene().name == "Menu" && !SceneLoader.Instance.BlackPageGameobject.activeSelf); i++)
             Engine.Frame();
+        Flush();
+    }
+
+    /// <summary>The program's end: its window loses the focus, as a closing window does.</summary>
+    public void End()
+    {
+        foreach (MonoBehaviour b in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+            b.GetType().GetMethod("OnApplicationFocus", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, new object[] { false });
         Flush();
     }
 

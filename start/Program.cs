@@ -18,6 +18,7 @@ public static class Program
                 if (!console.Run(line))
                     break;
             }
+            console.End();
         }
     }
 }

@@ -57,7 +57,7 @@ public class MapDrivingTests
         Assert.Equal(GamePlayHUDState.Start, Core.MyGamePlayHUD.CurrentGamePlayHUDState);
         Assert.Contains("StartButtons: Gas", g.Run("show"));
         // The quests' match was started: its end counts a play.
-        Core.CurrentGameState = GameState.GameOver;
+        g.Run("call CoreManager.CheckEasterEggGiftAvailbe");
         Assert.Equal(1, QuestManager.Instance.Quests.First(q => q.Type == QuestManager.QuestType.Play).Progress);
         g.Run("call SystemHUD.PlayAgain");
         WaitMap(g);
@@ -205,7 +205,8 @@ public class MapDrivingTests
         Assert.Equal(1000, Coin);
         MainManager.Instance.MiniGameNoneBrake = false;
         g.Run("call GamePlayHUD.HornDown");
-        Assert.Equal(900, Coin);
+        // A new player's first loss shows the coin display.
+        Assert.Equal((900, true), (Coin, CoinSystem.Instance.GamePlayCoin.activeSelf));
     }
 
     [Fact]

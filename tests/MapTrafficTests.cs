@@ -61,7 +61,11 @@ public class MapTrafficTests
     public void HornHurriesTheCarAheadUnlessIgnored()
     {
         using Game g = Map();
-        ObstacleCar samand = Traffic(1, 1, -10), other = Traffic(2, 2, -10);
+        // Hurried from this speed, the lerp ends off the hurry speed by rounding.
+        ObstacleCar samand = (ObstacleCar)Core.MyEOMaker.EnvironmentObjects.First(x => x.name == "TrafficCar1");
+        samand.MinSpeed = samand.MaxSpeed = 4.5788527f;
+        samand = Traffic(1, 1, -10);
+        ObstacleCar other = Traffic(2, 2, -10);
         float speed = samand.Speed, otherSpeed = other.Speed;
         samand.HornRatioDetect = 1;
         g.Run("call GamePlayHUD.HornDown", "call GamePlayHUD.HornUp", "frames 40");
@@ -69,7 +73,10 @@ public class MapTrafficTests
         samand.HornRatioDetect = 0;
         g.Run("call GamePlayHUD.HornDown", "call GamePlayHUD.HornUp", "frames 40");
         Assert.Equal(6 * speed, samand.Speed, 3);
-        Assert.Equal((2, 1, otherSpeed), (Quest(QT.HornForCar).Progress, samand.CurrentLineNumber, other.Speed));
+        Assert.Equal((2, 1, otherSpeed, ObstacleCarState.Normal), (Quest(QT.HornForCar).Progress, samand.CurrentLineNumber, other.Speed, samand.CurrentState));
+        // It brakes back to its speed after AccelerationTime.
+        g.Run("frames 200");
+        Assert.Equal(speed, samand.Speed, 3);
     }
 
     // Both sides blocked: it waits, then goes right; with only the right blocked it goes left at once.
@@ -220,6 +227,11 @@ public class MapTrafficTests
         g.Run("call CarControler.OnChangeLineClick 2", "frames 1");
         Assert.Equal((true, false), (arrows.Actived, arrows.ArrowLeft.activeSelf));
         g.Run("frames 360");
+        Assert.False(arrows.Actived);
+        // A newer hint is shown for its own 6 s.
+        g.Run("call ArrowSystem.Active true", "frames 240", "call ArrowSystem.Active true", "frames 150");
+        Assert.True(arrows.Actived);
+        g.Run("frames 220");
         Assert.False(arrows.Actived);
         Core.ActivePassengerExitPlan(null);
         Assert.Equal((false, false, null), (plan.LeftPlan.activeSelf, m.MyAnimator.GetBool("Exiting"), plan.CurrentPassenger));

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -96,9 +97,21 @@ public class MatchEndTests
         Assert.Equal(GameState.GameOver, Core.CurrentGameState);
         Assert.True(Hud.GameOverPage.activeSelf);
         Assert.False(Hud.MyEasterEggGiftPage.MyGameObject.activeSelf);
-        g.Run("call SystemHUD.PlayAgain", "frames 240");
+        g.Run("call SystemHUD.PlayAgain", "frames 240", "call SystemHUD.PlayAgain", "frames 240");
         Assert.Equal("Map", SceneManager.GetActiveScene().name);
         Assert.Equal(GameState.Play, Core.CurrentGameState);
+        // Only the live match listens to the league's goals.
+        Assert.Single(((Delegate)typeof(LeagueRewards).GetField("OnAddValue", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(LeagueRewards.Instance)).GetInvocationList());
+    }
+
+    // The match's end completes "Play 3 matches" at 2 of 3: the quest panel opens.
+    [Fact]
+    public void AQuestThatTheMatchEndCompletesOpensTheQuestPanel()
+    {
+        using Game g = Map();
+        QuestManager.Instance.Quests.Find(q => q.Type == QuestManager.QuestType.Play).Progress = 2;
+        Refuse(g);
+        Assert.Equal(GameState.Quest, Core.CurrentGameState);
     }
 
     [Fact]

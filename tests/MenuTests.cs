@@ -39,7 +39,8 @@ public class MenuTests
         g.Restart();
         Assert.True(Panel == UIPanel.LogoPage && On("LogoPage"));
         Assert.Contains("CarName: Camaro", g.Run("call MenuScene.ChangePanel SelectCar", "frames 40", "show"));
-        g.Run("key Escape");
+        // A held Escape goes back one panel only.
+        g.Run("hold Escape", "frames 2", "release Escape");
         Assert.True(Panel == UIPanel.FirstPage && Dialog() == null);
         g.Run("call MenuScene.ChangePanel LogoPage", "key Escape");
         Assert.Equal(DT.Exit, Dialog());

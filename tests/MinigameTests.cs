@@ -224,6 +224,11 @@ public class MinigameTests
         g.Run("drag 800 500", "lift", "frames 30");
         Near(FlatTire.Instance.MyLent.position, t.MyTransform.position);
         Assert.False(FlatTire.Instance.Selected);
+        // A tire on the rim is selected by a touch and let go when it lifts.
+        g.Run("touch 640 380");
+        Assert.True(FlatTire.Instance.Selected);
+        g.Run("lift");
+        Assert.False(FlatTire.Instance.Selected);
     }
 
     [Theory]
@@ -253,6 +258,9 @@ public class MinigameTests
         Finger(b, "OnTouchOrMouseDownEvent", pb, 1);
         Finger(b, "OnTouchingOrHoldEvent", p, 1);
         Finger(a, "OnTouchingOrHoldEvent", p, 1);
+        // A second finger's tap on another tire leaves the hold.
+        Finger(b, "OnDetouchOrMouseUpEvent", pb, 1);
+        Finger(b, "OnTouchOrMouseDownEvent", pb, 2);
         Assert.Equal(a.gameObject, FlatTire.Instance.SelectedTire);
         Near(pa, a.MyTransform.position);
         Near(pb, b.MyTransform.position);

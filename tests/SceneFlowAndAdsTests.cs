@@ -271,11 +271,13 @@ public class SceneFlowAndAdsTests
         Assert.Equal("False at " + Time.time.ToString("0.0"), sc.availableText.text);
         g.Run("call SceneController.ShowButton_Click");
         Assert.Equal("Failed at " + Time.time.ToString("0.0"), sc.resultText.text);
-        // Each start gains the focus once; a lost focus adds nothing.
-        typeof(AdTest).GetMethod("OnApplicationFocus", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(at, new object[] { false });
+        // The start's end loses the focus: the next start shows that one entry.
+        Assert.Equal("", at.fouc);
+        g.Console.End();
         g.Restart();
+        g.Run("frames 1");
         at = UnityEngine.Object.FindObjectOfType<AdTest>();
-        Assert.Equal(2, at.fouc.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries).Length);
+        Assert.Single(at.fouc.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries));
         Assert.StartsWith("Minimiz - Time :", at.FocousTest.text);
         g.Run("call AdTest.Clear", "frames 1");
         Assert.Equal("", at.FocousTest.text);
