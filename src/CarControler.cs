@@ -49,6 +49,8 @@ public class CarControler : MonoBehaviour
     public float SpeedLimit = 60;
     // Seconds standing still before Stop is raised.
     public float StopTime = 1;
+    // Seconds in the air after the barricade's jump road.
+    public float JumpTime = 1;
     public float Speed;
     public float MyZ;
     public int PassengerAvailbeNumber { get { return DataBase.Instance.PlusPassenger.Purchased ? 5 : 4; } }
@@ -337,8 +339,32 @@ public class CarControler : MonoBehaviour
         }
     }
 
+    // The jump road throws the car over the barricade: Jump for JumpTime, counted for the league.
+    void Jump()
+    {
+        CurrentCarState = CarState.Jump;
+        PlayJumpAndMooiiDrvierOrPassengers(true);
+        LeagueRewards.Instance.AddValue(LeagueRewards.LeagueType.JumpMatch, 1);
+        LeagueRewards.Instance.AddValue(LeagueRewards.LeagueType.JumpAll, 1);
+        Invoke("Land", JumpTime);
+    }
+
+    void Land()
+    {
+        if (CurrentCarState == CarState.Jump)
+        {
+            CurrentCarState = CarState.Idle;
+            Drive();
+        }
+    }
+
     void OnTriggerEnter(Collider other)
     {
+        if (Drivable && other.GetComponent<JumpRoad>() != null)
+        {
+            Jump();
+            return;
+        }
         Obstacle o = other.GetComponent<Obstacle>();
         if (o == null || CurrentCarState == CarState.Crashed)
         {

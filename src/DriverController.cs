@@ -17,6 +17,8 @@ public class DriverController : MonoBehaviour
     public Vector3 GetOutOffset = new Vector3(-1.5f, 0, 0);
     public float WalkSpeed = 2;
     public float NearDistance = 2;
+    // The road's parcel; it leaves the road when picked up.
+    public ShipmentObject Shipment;
     // Notification for a picked-up shipment; {0} is the coins.
     public string ShipmentText = "+{0}";
     float _dir;
@@ -36,6 +38,7 @@ public class DriverController : MonoBehaviour
     public void PickUpShipment()
     {
         int coin = NecessaryInfo.Instance.ShipmentPassengerDriverCoin;
+        Shipment.Object.SetActive(false);
         CoreManager.Instance.AddCoin(coin);
         CoreManager.Instance.MyNotfication.Show(string.Format(ShipmentText, coin));
     }

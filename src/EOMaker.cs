@@ -44,7 +44,14 @@ public class EOMaker : MonoBehaviour
         LineManager lm = MyEnvironmentManager.MyLineManager;
         int n = EnvironmentObjects.Length;
         int start = Random.Range(0, n);
-        bool eggsFull = CoreManager.Instance.EasterEggNumber.Count >= CoreManager.Instance.MaxEasterEggInOneMacth;
+        // Eggs still on the road count with those collected, so a match never collects more than the maximum.
+        int eggs = CoreManager.Instance.EasterEggNumber.Count;
+        for (int i = 0; i < n; i++)
+        {
+            if (EnvironmentObjects[i] is EasterEgg e && e.MyGameObject.activeSelf && !e.Used)
+                eggs++;
+        }
+        bool eggsFull = eggs >= CoreManager.Instance.MaxEasterEggInOneMacth;
         for (int k = 0; k < n; k++)
         {
             EnvironmentObject o = EnvironmentObjects[(start + k) % n];

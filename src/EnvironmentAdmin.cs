@@ -29,6 +29,8 @@ public class EnvironmentAdmin : MonoBehaviour
     void Awake() { _refrence = this; }
     void OnDisable() { Destroy(_refrence); }
 
+    // The road's sections in order (set by the Map scene); Sections lists the live stretch of them.
+    public List<Section> RoadSections;
     public List<Section> Sections;
     public EOMaker MyEOMaker;
     public bool AmblanceActive;
@@ -43,9 +45,29 @@ public class EnvironmentAdmin : MonoBehaviour
     readonly List<ObstacleCar> _found = new List<ObstacleCar>();
     static readonly ObstacleCar[] _none = new ObstacleCar[0];
 
-    // Raises the exit and enter events when the car's z leaves a section or enters one.
+    // A section comes in once the road's chunks are laid up to its start and leaves once the car has
+    // passed it; the exit and enter events are raised when the car's z leaves a section or enters one.
     public void UpdatePlayerPosition(float myZ, float z)
     {
+        EnvironmentManager road = MyEOMaker.MyEnvironmentManager;
+        float laid = z;
+        for (int i = 0; i < road.Chunks.Length; i++)
+        {
+            laid = Mathf.Max(laid, road.Chunks[i].transform.position.z + road.ChunkLength);
+        }
+        for (int i = 0; i < RoadSections.Count; i++)
+        {
+            Section r = RoadSections[i];
+            bool live = r.Start < laid && r.End > z;
+            if (live && !Sections.Contains(r))
+            {
+                Sections.Add(r);
+            }
+            else if (!live)
+            {
+                Sections.Remove(r);
+            }
+        }
         Section s = null;
         for (int i = 0; i < Sections.Count; i++)
         {

@@ -25,4 +25,13 @@ public class MapSelectPage : MonoBehaviour
         MainManager.Instance.CurrentMacth.CurrentMap = MainManager.Instance.MyMapManager.Maps[SelectedMap];
         SceneLoader.Instance.Load(Scenes.Map);
     }
+
+    /// <summary>
+    /// The Menu's minigames button: the no-brake minigame, started as a match.
+    /// </summary>
+    public void OnMiniGameNoneBrakeClick()
+    {
+        MainManager.Instance.MiniGameNoneBrake = true;
+        OnSelectClick();
+    }
 }

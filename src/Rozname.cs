@@ -22,6 +22,7 @@ public class Rozname : MonoBehaviour
         {
             AgahiButton a = Instantiate(AgahiPrefab, Content);
             a.Init(i, this);
+            a.name = DataBase.Instance.SecondHandCars[i].Name + "Ad";
             _agahis.Add(a);
         }
     }

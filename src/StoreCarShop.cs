@@ -17,7 +17,11 @@ public class StoreCarShop : MonoBehaviour
         for (int i = 0; i < DataBase.Instance.Car.Length; i++)
         {
             if (DataBase.Instance.Car[i].AvailableInStore)
-                Instantiate(Prefab, Content).SetValue(i, this);
+            {
+                StoreCarButton b = Instantiate(Prefab, Content);
+                b.SetValue(i, this);
+                b.name = DataBase.Instance.Car[i].Name + "Button";
+            }
         }
     }
 

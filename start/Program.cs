@@ -9,6 +9,8 @@ public static class Program
     {
         using (GameConsole console = new GameConsole(Console.Out))
         {
+            // Unity seeds Random anew each run.
+            UnityEngine.Random.InitState((int)DateTime.Now.Ticks);
             console.Boot();
             string line;
             while ((line = Console.ReadLine()) != null)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -17,8 +18,7 @@ public class MapTrafficTests
     static Game Map(bool noBrake = false)
     {
         Game g = new Game();
-        MainManager.Instance.MiniGameNoneBrake = noBrake;
-        g.Run("call SceneLoader.Load Map");
+        g.Run("call MenuScene.ChangePanel SelectMap", noBrake ? "call MapSelectPage.OnMiniGameNoneBrakeClick" : "call SceneLoader.Load Map");
         Until(g, () => Core && !SceneLoader.Instance.BlackPageGameobject.activeSelf);
         Core.MyEOMaker.enabled = false;
         foreach (EnvironmentObject o in Core.MyEOMaker.EnvironmentObjects)
@@ -141,10 +141,43 @@ public class MapTrafficTests
         int coin = Coin;
         g.Run("call GamePlayHUD.GetOutUp", "frames 1", "call GamePlayHUD.RightArrowDown");
         Until(g, () => Coin > coin);
-        Assert.Equal((coin + 20, "+20"), (Coin, Core.MyNotfication.MyText.text));
+        Assert.Equal((coin + 20, "+20", null), (Coin, Core.MyNotfication.MyText.text, GameObject.Find("Shipment")));
         Car.CarTransform.position = egg.MyTransform.position;
         g.Run("frames 2");
         Assert.Single(Core.EasterEggNumber);
+        // Back on the road, the cone is unhit.
+        cone.Deactive();
+        Assert.False(Hit(Ob("Cone0", 0, Z + 50)));
+    }
+
+    // Eggs on the road count with those collected: after three, the road gets one more at most.
+    [Fact]
+    public void EggsOnTheRoadCountAgainstTheMaximum()
+    {
+        using Game g = Map();
+        for (int i = 0; i < 3; i++)
+            Core.AddEasterNumber(i);
+        EOMaker eo = Core.MyEOMaker;
+        (eo.enabled, eo.AheadDistance) = (true, 3000);
+        typeof(EOMaker).GetField("_nextZ", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(eo, float.NaN);
+        g.Run("frames 1");
+        Assert.Single(eo.EnvironmentObjects, o => o is EasterEgg && o.MyGameObject.activeSelf);
+    }
+
+    // The barricade's jump road: Jump for its length, counted for the league, then driving on.
+    [Fact]
+    public void TheJumpRoadMakesTheCarJump()
+    {
+        using Game g = Map();
+        List<LeagueRewards.LeagueType> goals = new List<LeagueRewards.LeagueType>();
+        LeagueRewards.Instance.OnAddValue += (t, n) => goals.Add(t);
+        Put<Baricade>("Barricade", 1, 0);
+        g.Run("call GamePlayHUD.GasDown");
+        Until(g, () => Car.CurrentCarState == CarState.Jump);
+        Assert.True(Car.BodyAnimator.GetBool("Jump"));
+        Assert.Equal(new[] { LeagueRewards.LeagueType.JumpMatch, LeagueRewards.LeagueType.JumpAll }, goals);
+        g.Run("frames 65");
+        Assert.Equal(CarState.SpeedUp, Car.CurrentCarState);
     }
 
     // In a crossroad section whose crossing car is out, each second chance clears it.
@@ -191,6 +224,11 @@ public class MapTrafficTests
     public void CallsFromOtherPartsWork()
     {
         using Game g = Map();
+        // Sections list the live road: no alley at the start, the alley while the car is in it.
+        Assert.True(Core.CanPassengerAlertToExit());
+        Car.CarTransform.position = new Vector3(-1.5f, 0, 800);
+        g.Run("frames 1");
+        Assert.False(Core.CanPassengerAlertToExit());
         QuestManager.Quest bump = Quest(QT.SpeedBump);
         DataBase.CarItem car = MainManager.Instance.CurrentMacth.Car;
         EnvironmentAdmin admin = Core.MyEnvironmentAdmin;

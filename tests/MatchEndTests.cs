@@ -15,8 +15,7 @@ public class MatchEndTests
     static Game Map(bool noBrake = false)
     {
         Game g = new Game();
-        MainManager.Instance.MiniGameNoneBrake = noBrake;
-        g.Run("call SceneLoader.Load Map", "frames 240");
+        g.Run("call MenuScene.ChangePanel SelectMap", noBrake ? "call MapSelectPage.OnMiniGameNoneBrakeClick" : "call SceneLoader.Load Map", "frames 240");
         return g;
     }
 
@@ -55,7 +54,10 @@ public class MatchEndTests
         g.Run("call CoreManager.PlayerWasted", "frames 320");
         Assert.Equal(GameState.Quest, Core.CurrentGameState);
         Assert.Contains("QuestTitles: Honk 10 times", g.Run("show"));
-        string shown = g.Run("call SystemHUD.CloseQuestPanel", "frames 1", "show");
+        g.Run("call SystemHUD.CloseQuestPanel", "frames 1");
+        // The Loader's ad panel is due.
+        Assert.Equal(GameState.Telegram, Core.CurrentGameState);
+        string shown = g.Run("call SystemHUD.CloseTelegram", "frames 1", "show");
         Assert.Equal(GameState.GameOver, Core.CurrentGameState);
         Assert.Contains("MatchCoins: 70", shown);
         Assert.False(radio.isPlaying);

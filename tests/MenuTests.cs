@@ -237,15 +237,15 @@ public class MenuTests
         AgahiButton Ad(int id) => UnityEngine.Object.FindObjectsOfType<AgahiButton>().Single(a => a.Id == id);
         Assert.Contains(Ad(1).TitleText.text, new[] { "Old Samand for sale", "Clean Old Samand going cheap", "Old Samand in good shape" });
         Assert.True(Ad(1).DescriptionText.text.Contains(" - ") && Ad(1).PriceText.text.Contains("2,500"));
-        g.Run("call AgahiButton.OnClick", "call Rozname.Buy");
-        Assert.True(Dialog() == DT.NotEnoughCoin && !DataBase.Instance.SecondHandCars[0].SecondHandCarSold);
-        g.Run(Ok, "call FetchGifts.Collect -1 600", "call Rozname.Buy");
+        g.Run("call UsedSamandAd/AgahiButton.OnClick", "call Rozname.Buy");
+        Assert.True(Dialog() == DT.NotEnoughCoin && !DataBase.Instance.SecondHandCars[1].SecondHandCarSold);
+        g.Run(Ok, "call FetchGifts.Collect -1 600", "call UsedPrideAd/AgahiButton.OnClick", "call Rozname.Buy");
         Assert.True(MainManager.Instance.Coin == 100 && !On("BuyPanel"));
         g.Restart();
         g.Run(FirstPage, "frames 40");
         Assert.Contains(PlayerInformation.Instance.PlayerCar, c => c.Name == "UsedPride");
         Assert.True(Ad(0).MyLock.activeSelf && !Ad(0).MyButton.interactable && Ad(0).MyDayere.activeSelf);
-        Assert.False(Ad(1).MyLock.activeSelf || Ad(1).MyDayere.activeSelf || !Ad(1).MyButton.interactable);
+        Assert.True(!Ad(1).MyLock.activeSelf && Ad(1).MyDayere.activeSelf && Ad(1).MyButton.interactable);
     }
 
     [Fact]

@@ -1,3 +1,7 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -18,5 +22,24 @@ public class SceneLoadTests
             Assert.False(SceneLoader.Instance.BlackPageGameobject.activeSelf);
         }
         Assert.Empty(g.Errors);
+    }
+
+    // Issue 14: the start seeds Random from the clock, so two runs draw apart.
+    [Fact]
+    public void EachStartDrawsAnew()
+    {
+        using Game g = new Game();
+        (TextReader input, TextWriter output) = (Console.In, Console.Out);
+        string Draw()
+        {
+            StringWriter w = new StringWriter();
+            Console.SetOut(w);
+            Console.SetIn(new StringReader("print UnityEngine.Random.value"));
+            Engine.Reset();
+            Program.Main();
+            return w.ToString().Split('\n').Single(l => l.Contains("Random.value ="));
+        }
+        try { Assert.NotEqual(Draw(), Draw()); }
+        finally { Console.SetIn(input); Console.SetOut(output); }
     }
 }

@@ -180,7 +180,7 @@ public class StoreTests
         StoreCarButton[] b = UnityEngine.Object.FindObjectsOfType<StoreCarButton>();
         Assert.Equal(new[] { 0, 1, 2 }, b.Select(x => x.Number).OrderBy(n => n));
         Assert.All(b, x => Assert.Same(shop.Content, x.transform.parent));
-        b.Single(x => x.Number == 1).OnClickMe();
+        g.Run("call SamandButton/StoreCarButton.OnClickMe");
         Assert.Equal(1, shop.ShowedCar);
         Assert.Contains("ShopCarName: Samand taxi\nShopCarPrice: 6,000", g.Run("show").Replace("\r", ""));
     }

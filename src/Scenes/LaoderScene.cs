@@ -15,7 +15,10 @@ public static class LaoderScene
 
         DataBase db = Add<DataBase>("DataBase", t);
         Catalogue(db);
-        Add<PlayerInformation>("PlayerInformation", t);
+        PlayerInformation pi = Add<PlayerInformation>("PlayerInformation", t);
+        // The ad panel: on, set on 1 January 2025 (seconds) for a day.
+        pi.Adveritised = true;
+        pi.CurrentAds = new PlayerInformation.Ads { SetedTime = 63871286400, EndTimeLength = 86400 };
         Add<StatisticsData>("StatisticsData", t);
         Necessary(Add<NecessaryInfo>("NecessaryInfo", t));
 

@@ -60,14 +60,15 @@ public static class MapScene
             pool.Add(egg);
         }
         Baricade bar = Thing<Baricade>("Barricade", root, ObstacleType.JumpRoad, ObstacleField.None, 0, 2.5f, 0.5f);
-        bar.MyJumpRoad = Add<JumpRoad>("JumpRoad", bar.transform).At(0, 0, 5);
+        bar.MyJumpRoad = Add<JumpRoad>("JumpRoad", bar.transform).At(0, 0, -5);
+        bar.MyJumpRoad.gameObject.Box(2.5f, 0.5f, 1);
         Add<BaricadeCollider>("BarricadeCollider", bar.transform).MyBaricade = bar;
         pool.Add(bar);
         eo.EnvironmentObjects = pool.ToArray();
 
         EnvironmentAdmin admin = Add<EnvironmentAdmin>("EnvironmentAdmin", sys);
         admin.MyEOMaker = eo;
-        admin.Sections = new List<EnvironmentAdmin.Section>
+        admin.RoadSections = new List<EnvironmentAdmin.Section>
         {
             Section(SectionType.NoOverSpeed, 50, 150), Section(SectionType.NoHorn, 200, 300), Section(SectionType.NoStop, 350, 450),
             Section(SectionType.CrossRoad, 500, 600, cross), Section(SectionType.JumpRoad, 650, 700),
@@ -100,6 +101,7 @@ public static class MapScene
         radio.MyAudioSource = Source(radio.gameObject, "RadioShow", 30);
 
         DriverController driver = Add<DriverController>("Driver", sys);
+        driver.Shipment = ship;
         GameObject walker = driver.DriverObject = Go("DriverBody", driver.transform, false);
         walker.tag = "Driver";
         walker.Box(0.6f, 1.8f, 0.6f);

@@ -30,7 +30,7 @@ public class AudioSource : Behaviour
 
 public class Animator : Behaviour
 {
-    readonly Dictionary<string, object> values = new();
+    internal readonly Dictionary<string, object> values = new();
     List<(string p, object v, float d, Action a)> events = new List<(string, object, float, Action)>();
     public float speed = 1;
     // EXTRA: an event with parameter "" fires when the animator turns enabled (a clip that plays on start).
@@ -47,7 +47,7 @@ public class Animator : Behaviour
     {
         values[name] = v;
         foreach (var e in events.ToArray())
-            if (e.p == name && Same(e.v, v)) Engine.AddTimer(null, null, e.d, () => { if (!destroyed && go.activeInHierarchy && Same(values[e.p], e.v)) e.a(); }, anim: true);
+            if (e.p == name && Same(e.v, v)) Engine.AddTimer(null, null, e.d, () => { if (!destroyed && go.activeInHierarchy && values.TryGetValue(e.p, out var now) && Same(now, e.v)) e.a(); }, anim: true);
     }
     static bool Same(object a, object b) => Equals(a, b) || a is int or float or double && b is int or float or double && Convert.ToDouble(a) == Convert.ToDouble(b);
     internal override void CopyFrom(Component src, Dictionary<Object, Object> map)

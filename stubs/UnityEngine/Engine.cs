@@ -109,7 +109,8 @@ public static class Engine
     internal static void SyncTree(GameObject g)
     {
         if (building > 0) return;
-        foreach (var c in g.comps.ToArray()) if (c is MonoBehaviour b) Sync(b);
+        // As in Unity, a deactivated object's Animator loses its parameters.
+        foreach (var c in g.comps.ToArray()) if (c is MonoBehaviour b) Sync(b); else if (c is Animator a && !g.activeInHierarchy) a.values.Clear();
         foreach (var t in g.transform.children.ToArray()) SyncTree(t.go);
     }
 
