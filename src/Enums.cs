@@ -38,5 +38,5 @@ public enum TopDownSelectState { None }
 public enum TopDownCarStateLive { Live, Dead }
 public enum UiGroups { General }
 public enum CarAudioType { Peugeot, Samand, Pride }
-public enum CarMusicMode { Radio, Music, Off }
-public enum mulctUiState { Hide, Show }
+public enum CarMusicMode { }
+public enum mulctUiState { }

@@ -51,24 +51,24 @@ public class GamePlayHUD : MonoBehaviour
         }
     }
 
-    public void BrakeDown() { OnBrakeButtonDownEvent?.Invoke(); }
-    public void BrakeUp() { OnBrakeButtonUpEvent?.Invoke(); }
-    public void GasDown() { OnGasAccButtonDownEvent?.Invoke(); }
-    public void GasUp() { OnGasAccButtonUpEvent?.Invoke(); }
-    public void HornDown() { OnHornButtonDownEvent?.Invoke(); }
-    public void HornUp() { OnHornButtonUpEvent?.Invoke(); }
-    public void HandBrakeDown() { OnHandBrakeButtonDownEvent?.Invoke(); }
-    public void HandBrakeUp() { OnHandBrakeUpButtonEvent?.Invoke(); }
-    public void HandBrakeCancel() { OnHandBrakeCancellButtonEvent?.Invoke(); }
-    public void GetOutDown() { OnGetOutDriverButtonDownEvent?.Invoke(); }
-    public void GetOutUp() { OnGetOutDrivetButtonUpEvent?.Invoke(); }
-    public void GetOutCancel() { OnGetOutDriverCancellButtonEvent?.Invoke(); }
-    public void GetInDown() { OnGetInDriverButtonDownEvent?.Invoke(); }
-    public void GetInUp() { OnGetInDriverButtonUpEvent?.Invoke(); }
-    public void LeftArrowDown() { OnLeftArrowButtonClickDownEvent?.Invoke(); }
-    public void LeftArrowUp() { OnLeftArrowButtonClickUpEvent?.Invoke(); }
-    public void RightArrowDown() { OnRightArrowButtonClickDownEvent?.Invoke(); }
-    public void RightArrowUp() { OnRightArrowButtonClickUpEvent?.Invoke(); }
+    public void BrakeDown() { if (OnBrakeButtonDownEvent != null) OnBrakeButtonDownEvent(); }
+    public void BrakeUp() { if (OnBrakeButtonUpEvent != null) OnBrakeButtonUpEvent(); }
+    public void GasDown() { if (OnGasAccButtonDownEvent != null) OnGasAccButtonDownEvent(); }
+    public void GasUp() { if (OnGasAccButtonUpEvent != null) OnGasAccButtonUpEvent(); }
+    public void HornDown() { if (OnHornButtonDownEvent != null) OnHornButtonDownEvent(); }
+    public void HornUp() { if (OnHornButtonUpEvent != null) OnHornButtonUpEvent(); }
+    public void HandBrakeDown() { if (OnHandBrakeButtonDownEvent != null) OnHandBrakeButtonDownEvent(); }
+    public void HandBrakeUp() { if (OnHandBrakeUpButtonEvent != null) OnHandBrakeUpButtonEvent(); }
+    public void HandBrakeCancel() { if (OnHandBrakeCancellButtonEvent != null) OnHandBrakeCancellButtonEvent(); }
+    public void GetOutDown() { if (OnGetOutDriverButtonDownEvent != null) OnGetOutDriverButtonDownEvent(); }
+    public void GetOutUp() { if (OnGetOutDrivetButtonUpEvent != null) OnGetOutDrivetButtonUpEvent(); }
+    public void GetOutCancel() { if (OnGetOutDriverCancellButtonEvent != null) OnGetOutDriverCancellButtonEvent(); }
+    public void GetInDown() { if (OnGetInDriverButtonDownEvent != null) OnGetInDriverButtonDownEvent(); }
+    public void GetInUp() { if (OnGetInDriverButtonUpEvent != null) OnGetInDriverButtonUpEvent(); }
+    public void LeftArrowDown() { if (OnLeftArrowButtonClickDownEvent != null) OnLeftArrowButtonClickDownEvent(); }
+    public void LeftArrowUp() { if (OnLeftArrowButtonClickUpEvent != null) OnLeftArrowButtonClickUpEvent(); }
+    public void RightArrowDown() { if (OnRightArrowButtonClickDownEvent != null) OnRightArrowButtonClickDownEvent(); }
+    public void RightArrowUp() { if (OnRightArrowButtonClickUpEvent != null) OnRightArrowButtonClickUpEvent(); }
 
     public void SetActiveGetOutButton() { GetOutButton.SetActive(true); }
     public void SetDeActiveGetOutButton() { GetOutButton.SetActive(false); }

@@ -53,14 +53,8 @@ public class LeagueRewards : MonoBehaviour
         callback(ActiveMatch);
     }
 
-    public int GetTotal(LeagueType type)
-    {
-        return PlayerData.GetInt("League" + type, 0);
-    }
-
     public void AddValue(LeagueType type, int value)
     {
-        PlayerData.SetInt("League" + type, GetTotal(type) + value);
         if (OnAddValue != null)
             OnAddValue(type, value);
     }

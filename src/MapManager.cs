@@ -9,7 +9,6 @@ public class MapManager : MonoBehaviour
     [Serializable]
     public class Map
     {
-        public string Name;
         public string FarsiTitle;
         public string FarsiDesc;
         public string TextureName;

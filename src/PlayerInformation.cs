@@ -35,7 +35,9 @@ public class PlayerInformation : MonoBehaviour
         foreach (string n in saved.Split(','))
         {
             // Bought second-hand cars are saved by name beside the catalogue's.
-            DataBase.CarItem c = Array.Find(DataBase.Instance.Car, x => x.Name == n) ?? Array.Find(DataBase.Instance.SecondHandCars, x => x.Name == n);
+            DataBase.CarItem c = Array.Find(DataBase.Instance.Car, x => x.Name == n);
+            if (c == null)
+                c = Array.Find(DataBase.Instance.SecondHandCars, x => x.Name == n);
             if (c != null)
                 PlayerCar.Add(c);
         }

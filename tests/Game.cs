@@ -40,6 +40,25 @@ public sealed class Game : IDisposable
         Console.Boot();
     }
 
+    /// <summary>A fresh game on the Map (the no-brake minigame started from the map page), its road cleared.</summary>
+    public static Game Map(bool noBrake = false)
+    {
+        Game g = new Game();
+        g.Run("call MenuScene.ChangePanel SelectMap", noBrake ? "call MapSelectPage.OnMiniGameNoneBrakeClick" : "call SceneLoader.Load Map");
+        g.OnMap();
+        return g;
+    }
+
+    /// <summary>Runs frames until the Map's match is up, then clears its road of random traffic and obstacles.</summary>
+    public void OnMap()
+    {
+        for (int i = 0; i < 600 && !(CoreManager.Instance && SceneLoader.Instance.AvailbeScene == Scenes.Map && !SceneLoader.Instance.BlackPageGameobject.activeSelf); i++)
+            Frames(1);
+        CoreManager.Instance.MyEOMaker.enabled = false;
+        foreach (EnvironmentObject o in CoreManager.Instance.MyEOMaker.EnvironmentObjects)
+            o.Deactive();
+    }
+
     /// <summary>Runs console commands; returns what they printed.</summary>
     public string Run(params string[] lines)
     {

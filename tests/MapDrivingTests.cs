@@ -16,26 +16,10 @@ public class MapDrivingTests
     {
         Game g = new Game();
         g.Run("call UserManager.Login Kaveh", "call MenuScene.ChangePanel SelectMap", "frames 30", "call MapSelectPage.OnMapClick 0", "frames 60", "call NotifPage.OnMapSelectClick");
-        WaitMap(g);
+        g.OnMap();
         if (!keepTutorial)
             g.Run("call TutorialClass.Close");
         return g;
-    }
-
-    static void WaitMap(Game g)
-    {
-        for (int i = 0; i < 600 && !(Core && SceneLoader.Instance.AvailbeScene == Scenes.Map && !SceneLoader.Instance.BlackPageGameobject.activeSelf); i++)
-            g.Frames(1);
-    }
-
-    // No random traffic or obstacles.
-    static EOMaker ClearRoad()
-    {
-        EOMaker eo = Object.FindObjectOfType<EOMaker>();
-        eo.enabled = false;
-        foreach (EnvironmentObject o in eo.EnvironmentObjects)
-            o.Deactive();
-        return eo;
     }
 
     static void To(Game g, float z)
@@ -60,7 +44,7 @@ public class MapDrivingTests
         g.Run("call CoreManager.CheckEasterEggGiftAvailbe");
         Assert.Equal(1, QuestManager.Instance.Quests.First(q => q.Type == QuestManager.QuestType.Play).Progress);
         g.Run("call SystemHUD.PlayAgain");
-        WaitMap(g);
+        g.OnMap();
         Assert.Equal(2f, StatisticsData.Instance.GetValue(StatisticsData.SDType.PlayCount));
         Assert.False(Core.MyTutorialClass.MyGameObject.activeSelf);
         Assert.Empty(g.Errors);
@@ -75,7 +59,7 @@ public class MapDrivingTests
         using Game g = new Game();
         MainManager.Instance.CurrentMacth.Car.CarHealthState = health;
         g.Run("call SceneLoader.Load Map");
-        WaitMap(g);
+        g.OnMap();
         Assert.Equal(car, Car.name);
     }
 
@@ -83,7 +67,6 @@ public class MapDrivingTests
     public void GasDrivesBrakeStopsAndLanesChangeWithinTheRoad()
     {
         using Game g = Match(true);
-        ClearRoad();
         g.Run("call GamePlayHUD.GasDown", "frames 30");
         Assert.Equal(CarState.Starting, Car.CurrentCarState);
         Assert.Equal(CarAudioState.StartEngine, CarAudio.Instance.CurrentAudioState);
@@ -113,7 +96,6 @@ public class MapDrivingTests
     public void UpgradesAreOfferedInPlayAndWorkOnceBought()
     {
         using Game g = Match();
-        ClearRoad();
         PurchaseQuestionGamePlayUi pq = Core.MyPQUI;
         g.Run("call GamePlayHUD.GasDown", "frames 200", "call GamePlayHUD.HandBrakeDown", "call GamePlayHUD.HandBrakeUp", "frames 1");
         Assert.Equal((GameState.PurchaseQuestion, 0f, 0), (Core.CurrentGameState, Time.timeScale, PurchaseQuestionGamePlayUi.WantId));
@@ -140,7 +122,6 @@ public class MapDrivingTests
     public void TheDriverGetsOutOnlyInASectionOffTheJumpAndAwayFromPolice(float z, bool police, bool allowed)
     {
         using Game g = Match();
-        ClearRoad();
         DataBase.Instance.GetOutDriver.Purchased = true;
         To(g, z);
         if (police)
@@ -169,7 +150,6 @@ public class MapDrivingTests
     public void SpeedingHonkingAndStoppingAreFinedOncePerSectionAndShownInTurn()
     {
         using Game g = Match();
-        ClearRoad();
         MulctManager m = MulctManager.Instance;
         g.Run("call GamePlayHUD.GasDown", "frames 360");
         Assert.Equal(1000, Coin);
@@ -197,7 +177,6 @@ public class MapDrivingTests
     public void NoFineOutsideItsSectionNorInTheNoBrakeMinigame()
     {
         using Game g = Match();
-        ClearRoad();
         g.Run("call GamePlayHUD.HornDown");
         To(g, 210);
         MainManager.Instance.MiniGameNoneBrake = true;
@@ -213,16 +192,18 @@ public class MapDrivingTests
     public void ANearMissPaysCountsAndBringsNoFine()
     {
         using Game g = Match();
-        EOMaker eo = ClearRoad();
+        EOMaker eo = Core.MyEOMaker;
         List<Abuse> raised = new List<Abuse>();
         Core.OnPlayerAbusedPoliceEvent += raised.Add;
+        List<LeagueRewards.LeagueType> goals = new List<LeagueRewards.LeagueType>();
+        LeagueRewards.Instance.OnAddValue += (t, n) => goals.Add(t);
         g.Run("call GamePlayHUD.GasDown", "frames 120");
         eo.EnvironmentObjects.OfType<ObstacleCar>().First().Activate(Lanes.CurrentLine + 1, Car.CarTransform.position.z + 3, Lanes);
         g.Run("frames 30");
         Assert.Equal((50, 1050, true), (Core.MatchCoin, Coin, Core.MyMoooi.MyEffectLeft.activeSelf));
         Assert.Equal(new[] { Abuse.Mooii }, raised);
         Assert.Equal(1, QuestManager.Instance.Quests.First(q => q.Type == QuestManager.QuestType.NearMiss).Progress);
-        Assert.Equal((1, 1), (LeagueRewards.Instance.GetTotal(LeagueRewards.LeagueType.MooiiAll), LeagueRewards.Instance.GetTotal(LeagueRewards.LeagueType.MooiiMatch)));
+        Assert.Equal(new[] { LeagueRewards.LeagueType.MooiiAll, LeagueRewards.LeagueType.MooiiMatch }, goals);
         Assert.False(MulctManager.Instance.UIAnimator.GetBool("Show"));
     }
 }

@@ -15,17 +15,6 @@ public class MapTrafficTests
     static float Z => Car.CarTransform.position.z;
     static int Coin => MainManager.Instance.Coin;
 
-    static Game Map(bool noBrake = false)
-    {
-        Game g = new Game();
-        g.Run("call MenuScene.ChangePanel SelectMap", noBrake ? "call MapSelectPage.OnMiniGameNoneBrakeClick" : "call SceneLoader.Load Map");
-        Until(g, () => Core && !SceneLoader.Instance.BlackPageGameobject.activeSelf);
-        Core.MyEOMaker.enabled = false;
-        foreach (EnvironmentObject o in Core.MyEOMaker.EnvironmentObjects)
-            o.Deactive();
-        return g;
-    }
-
     static void Until(Game g, Func<bool> done)
     {
         for (int i = 0; i < 1200 && !done(); i++)
@@ -60,7 +49,7 @@ public class MapTrafficTests
     [Fact]
     public void HornHurriesTheCarAheadUnlessIgnored()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         // Hurried from this speed, the lerp ends off the hurry speed by rounding.
         ObstacleCar samand = (ObstacleCar)Core.MyEOMaker.EnvironmentObjects.First(x => x.name == "TrafficCar1");
         samand.MinSpeed = samand.MaxSpeed = 4.5788527f;
@@ -83,7 +72,7 @@ public class MapTrafficTests
     [Fact]
     public void BlockedCarWaitsThenTriesRightBeforeLeft()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         ObstacleCar a = Traffic(0, 1, 40), b = Traffic(1, 2, 120);
         Obstacle r = Ob("Barrel1", 2, 50), l = Ob("Trash", 0, 50);
         Ob("Barrel0", 1, 56);
@@ -103,7 +92,7 @@ public class MapTrafficTests
     [Fact]
     public void TrafficMakesWayAndCrashesIntoStopples()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         ObstacleCar ahead = Traffic(0, 1, -20), chased = Traffic(1, 3, 30), crashing = Traffic(2, 0, 60);
         Obstacle barrel = Ob("Barrel0", 0, 61.5f);
         float s0 = ahead.Speed, s1 = chased.Speed;
@@ -125,7 +114,7 @@ public class MapTrafficTests
     [Fact]
     public void RoadObjectsReactToTheCarAndTheDriver()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         DataBase.Instance.GetOutDriver.Purchased = true;
         Obstacle cone = Ob("Cone0", 3, 0);
         EasterEgg egg = Put<EasterEgg>("Egg0", 3, 15);
@@ -154,7 +143,7 @@ public class MapTrafficTests
     [Fact]
     public void EggsOnTheRoadCountAgainstTheMaximum()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         for (int i = 0; i < 3; i++)
             Core.AddEasterNumber(i);
         EOMaker eo = Core.MyEOMaker;
@@ -168,7 +157,7 @@ public class MapTrafficTests
     [Fact]
     public void TheJumpRoadMakesTheCarJump()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         List<LeagueRewards.LeagueType> goals = new List<LeagueRewards.LeagueType>();
         LeagueRewards.Instance.OnAddValue += (t, n) => goals.Add(t);
         Put<Baricade>("Barricade", 1, 0);
@@ -184,7 +173,7 @@ public class MapTrafficTests
     [Fact]
     public void ObstaclesCrashByTypeAndTryAgainClearsACrossroad()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         Car.CarTransform.position = new Vector3(-1.5f, 0, 505);
         g.Run("frames 1");
         GameObject crossing = Core.CurrentSection.Chunk.Cars[0].MyGameObject;
@@ -203,7 +192,7 @@ public class MapTrafficTests
     [Fact]
     public void CrashOpensSecondChancePayingDrivesOn()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         QuestManager.Quest q = Quest(QT.SecondChance);
         int crashes = 0;
         Core.OnCarCrashed += () => crashes++;
@@ -223,7 +212,7 @@ public class MapTrafficTests
     [Fact]
     public void CallsFromOtherPartsWork()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         // Sections list the live road: no alley at the start, the alley while the car is in it.
         Assert.True(Core.CanPassengerAlertToExit());
         Car.CarTransform.position = new Vector3(-1.5f, 0, 800);
@@ -255,7 +244,7 @@ public class MapTrafficTests
     [Fact]
     public void ExitPlanAndMirror()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         ArrowSystem arrows = Car.MyArrowSystem;
         PassengerExitPlan plan = Core.MyPassengerExitPlan;
         Mirror m = Core.MyMirrorHUD;
@@ -290,7 +279,7 @@ public class MapTrafficTests
     [Fact]
     public void NoBrakeMinigameDrivesItselfAndIgnoresEarlyCrashes()
     {
-        using Game g = Map(true);
+        using Game g = Game.Map(true);
         Obstacle early = Ob("Barrel0", 1, Z + 5), late = Ob("Barrel1", 1, 20);
         Transform cam = Core.MinigameNoneBrakeCamera.transform;
         Assert.Equal((true, Car.BodyTransform, new Vector3(0, 1.2f, 0.3f)), (cam.gameObject.activeSelf, cam.parent, cam.localPosition));
@@ -305,7 +294,7 @@ public class MapTrafficTests
     [Fact]
     public void EffectsAndEngineSounds()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         BorderColorSystem border = BorderColorSystem.Instance;
         Animator shake = Core.MyCameraSystem.GetComponent<CameraShake>().MyAnimator;
         TrailRenderer trail = Car.GetComponentInChildren<AirTrailSystem>().MyAirTrails[0];

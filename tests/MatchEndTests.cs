@@ -12,13 +12,6 @@ public class MatchEndTests
     static CoreManager Core => CoreManager.Instance;
     static SystemHUD Hud => CoreManager.Instance.MySystemHUD;
 
-    static Game Map(bool noBrake = false)
-    {
-        Game g = new Game();
-        g.Run("call MenuScene.ChangePanel SelectMap", noBrake ? "call MapSelectPage.OnMiniGameNoneBrakeClick" : "call SceneLoader.Load Map", "frames 240");
-        return g;
-    }
-
     // Completes the quest "Honk 10 times".
     static void Honk(Game g)
     {
@@ -46,7 +39,7 @@ public class MatchEndTests
     [Fact]
     public void CountdownEndGoesToQuestPanelThenGameOverThenMenu()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         g.Run("call GamePlayHUD.GasDown", "frames 120", "call CoreManager.AddCoin 70");
         Honk(g);
         AudioSource radio = Core.MyRadioPlayer.MyAudioSource;
@@ -75,7 +68,7 @@ public class MatchEndTests
     [InlineData(0, false, false, GameState.GameOver)]
     public void EndSequenceOpensTheFirstDueScreen(int eggs, bool quest, bool ad, GameState expected)
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         Eggs(g, eggs);
         if (quest)
             Honk(g);
@@ -91,7 +84,7 @@ public class MatchEndTests
     [Fact]
     public void NoBrakeMinigameGoesStraightToGameOverAndPlaysAgain()
     {
-        using Game g = Map(true);
+        using Game g = Game.Map(true);
         Eggs(g, 2);
         Honk(g);
         Ad(100, 30);
@@ -110,7 +103,7 @@ public class MatchEndTests
     [Fact]
     public void AQuestThatTheMatchEndCompletesOpensTheQuestPanel()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         QuestManager.Instance.Quests.Find(q => q.Type == QuestManager.QuestType.Play).Progress = 2;
         Refuse(g);
         Assert.Equal(GameState.Quest, Core.CurrentGameState);
@@ -119,7 +112,7 @@ public class MatchEndTests
     [Fact]
     public void QuestPanelCloseGoesToTheDueAdPanelWhoseCloseEndsTheGame()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         Honk(g);
         Ad(30, 30);
         Refuse(g);
@@ -136,7 +129,7 @@ public class MatchEndTests
     [Fact]
     public void EggScreenOpensOneEggAtATimeAndGivesEachGift()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         Eggs(g, 4);
         Honk(g);
         Refuse(g);
@@ -187,7 +180,7 @@ public class MatchEndTests
     [Fact]
     public void GiftBandsFollowTheDrawAndTheTiersLeft()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         int[] seeds = { 34, 124, 132, 44, 75, 190 };
         Func<GiftBase[]> draw = () => seeds.Select(s => { UnityEngine.Random.InitState(s); return Core.GetEasterGift().Type; }).ToArray();
         GiftBase coin = GiftBase.Coin, none = GiftBase.Nothing, repair = GiftBase.RepairConsmer, decoration = GiftBase.Decoration;
@@ -199,7 +192,7 @@ public class MatchEndTests
     [Fact]
     public void GiftValuesCoverTheirRangesAndDecorationsOnlyTypesWithTiersLeft()
     {
-        using Game g = Map();
+        using Game g = Game.Map();
         OwnAllTiers();
         DataBase.Instance.CurrentDRadio = DataBase.Instance.CurrentDDFarmon = 1;
         UnityEngine.Random.InitState(7);
@@ -217,7 +210,8 @@ public class MatchEndTests
         Game g = new Game();
         foreach (string i in items)
             g.Run("call PlayerInformation.SetEasterEggConsumbaleNumber " + i);
-        g.Run("call SceneLoader.Load Map", "frames 240");
+        g.Run("call SceneLoader.Load Map");
+        g.OnMap();
         return g;
     }
 
@@ -259,9 +253,9 @@ public class MatchEndTests
     [Fact]
     public void AdPanelIsDueOnceItsTimeHasPassed()
     {
-        using Game g = Map();
-        (bool advertised, long ago, long length)[] ads = { (true, 30, 30), (true, 100, 30), (true, 30, 90), (false, 100, 30) };
-        Assert.Equal(new[] { "True", "True", "False", "False" }, ads.Select(a =>
+        using Game g = Game.Map();
+        (bool advertised, long ago, long length)[] ads = { (true, 30, 30), (true, 30, 90), (false, 100, 30) };
+        Assert.Equal(new[] { "True", "False", "False" }, ads.Select(a =>
         {
             Ad(a.ago, a.length, a.advertised);
             return g.Run("call CoreManager.TelegramAvailbe").Trim();

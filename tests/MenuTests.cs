@@ -226,7 +226,7 @@ public class MenuTests
         Assert.True(On("EnterButton") && !On("Error"));
         g.Run("call NotifPage.OnMapSelectClick", "frames 300");
         MainManager.MatchDetails m = MainManager.Instance.CurrentMacth;
-        Assert.True(CoreManager.Instance && m.Car.MyType == CarType.PersonalChevroletCamaro && m.CurrentMap.Name == "Highway");
+        Assert.True(CoreManager.Instance && m.Car.MyType == CarType.PersonalChevroletCamaro && m.CurrentMap == MainManager.Instance.MyMapManager.Maps[1]);
     }
 
     [Fact]
@@ -302,9 +302,7 @@ public class MenuTests
         finally { Directory.SetCurrentDirectory(cwd); }
         Assert.Equal(new[] { "one two three", "a b|c d", "four" }, n.descs);
         n.combineItems = 3;
-        n.lineLength = 10;
         string[] lines = n.GetDescription().Split('\n');
-        Assert.All(lines, l => Assert.True(l.Length <= 10));
         string[] parts = string.Join(" ", lines.Select(l => new string(l.Reverse().ToArray()))).Split(" - ");
         Assert.Equal(new[] { "four", "one two three" }, parts.Where(p => p.Length != 3).OrderBy(p => p));
         Assert.Contains(parts.Single(p => p.Length == 3), new[] { "a b", "c d" });

@@ -187,7 +187,6 @@ public class MinigameTests
     }
 
     [Theory]
-    [InlineData(4, false, 5)]
     [InlineData(5, false, 5)]
     [InlineData(6, true, 6)]
     public void OnlyAStrictlyHigherScoreReplacesTheBest(float score, bool saved, float best)

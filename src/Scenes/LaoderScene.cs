@@ -31,8 +31,8 @@ public static class LaoderScene
         MapManager maps = mm.MyMapManager = Add<MapManager>("Maps", mm.transform);
         maps.Maps = new[]
         {
-            new MapManager.Map { Name = "City", FarsiTitle = Rtl("Downtown"), FarsiDesc = Rtl("Busy streets, many passengers."), TextureName = "MapTexture1", MinClass = 1 },
-            new MapManager.Map { Name = "Highway", FarsiTitle = Rtl("Highway"), FarsiDesc = Rtl("A fast road for better cars."), TextureName = "MapTexture2", MinClass = 2 },
+            new MapManager.Map { FarsiTitle = Rtl("Downtown"), FarsiDesc = Rtl("Busy streets, many passengers."), TextureName = "MapTexture1", MinClass = 1 },
+            new MapManager.Map { FarsiTitle = Rtl("Highway"), FarsiDesc = Rtl("A fast road for better cars."), TextureName = "MapTexture2", MinClass = 2 },
         };
         mm.MyPersianTime = Add<PersianTime>("PersianTime", mm.transform);
         mm.VersionTestText = Txt(mm.transform, "Version", "Version *");
@@ -147,7 +147,6 @@ public static class LaoderScene
     static DataBase.CarItem Car(string name, string farsi, CarType type, int cls, int price, bool inStore)
     {
         GameObject model = Go(name + "Model");
-        model.AddComponent<MeshRenderer>().sharedMaterial = new Material();
         Engine.Prefab(model);
         return new DataBase.CarItem { Name = name, FarsiName = farsi, MyType = type, Class = cls, Price = price, AvailableInStore = inStore, Prefab = model };
     }

@@ -207,7 +207,6 @@ public static class MapScene
         Text speed = Txt(hud, "Speed");
         CFX_AutoDestructShuriken crash = Add<CFX_AutoDestructShuriken>("AccidentParticle", root, false);
         crash.MyTransform = crash.transform;
-        crash.gameObject.AddComponent<ParticleSystem>();
 
         CoreManager core = Add<CoreManager>("CoreManager", root);
         core.MyEnvironmentManager = env;

@@ -1,4 +1,4 @@
-// Stand-in for the SytaVel league client: off line unless a test says otherwise; the time left is answered on a later frame.
+// Stand-in for the SytaVel league client: off line (there is no network), so the Map's league branches don't run; the time left is answered on a later frame.
 using System;
 using UnityEngine;
 namespace SytaVel
@@ -9,7 +9,6 @@ namespace SytaVel
         public static LeagueSystem Instance
         {
             get { return _refrence ?? (_refrence = new LeagueSystem()); }
-            set { _refrence = value; }
         }
         public bool IsOnline;
         public static bool IsParticipating;

@@ -36,7 +36,7 @@ public static class Engine
             Triggers();
             foreach (var c in all) if (c is MonoBehaviour b && b.onEnabled && b.started && !b.destroyed) Send(b, "Update");
             RunTimers(false);
-            RunRoutines(false);
+            RunRoutines();
             RunTimers(true);
             foreach (var c in all) if (c is MonoBehaviour b && b.onEnabled && b.started && !b.destroyed) Send(b, "LateUpdate");
             foreach (var c in all)
@@ -45,7 +45,6 @@ public static class Engine
                     if (r.useGravity) r.velocity += new Vector3(0, -9.81f, 0) * Time.deltaTime;
                     r.transform.position += r.velocity * Time.deltaTime;
                 }
-            RunRoutines(true);
             Input.EndFrame();
             SceneManager.Flush();
         }
@@ -140,7 +139,6 @@ public static class Engine
         if (c is MonoBehaviour b)
         {
             if (b.onEnabled) { b.onEnabled = false; Send(b, "OnDisable"); }
-            if (b.awoken) Send(b, "OnDestroy");
         }
         c.destroyed = true;
     }
@@ -262,8 +260,7 @@ public static class Engine
     internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator e)
     {
         if (!b.go.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the the game object '" + b.name + "' is inactive!"); return null; }
-        var c = new Coroutine { owner = b };
-        c.stack.Push(e);
+        var c = new Coroutine { owner = b, routine = e };
         routines.Add(c);
         Step(c);
         return c;
@@ -271,39 +268,23 @@ public static class Engine
 
     static void Step(Coroutine c)
     {
-        while (!c.done)
-        {
-            if (c.stack.Count == 0) { c.done = true; return; }
-            var e = c.stack.Peek();
-            try { if (!e.MoveNext()) { c.stack.Pop(); continue; } }
-            catch (Exception ex) { Debug.LogError(ex.ToString()); c.done = true; return; }
-            c.frame = Time.frameCount; c.eof = false; c.ready = null;
-            switch (e.Current)
-            {
-                case IEnumerator n: c.stack.Push(n); continue;
-                case Coroutine o: c.ready = () => o.done; break;
-                case WaitForSeconds w: { float end = Time.time + w.seconds; c.ready = () => Time.time >= end; break; }
-                case WaitForEndOfFrame _: c.eof = true; break;
-            }
-            return;
-        }
+        try { if (!c.routine.MoveNext()) { c.done = true; return; } }
+        catch (Exception ex) { Debug.LogError(ex.ToString()); c.done = true; return; }
+        c.frame = Time.frameCount; c.ready = null;
+        if (c.routine.Current is WaitForSeconds w) { float end = Time.time + w.seconds; c.ready = () => Time.time >= end; }
     }
 
-    static void RunRoutines(bool eof)
+    static void RunRoutines()
     {
         foreach (var c in routines.ToArray())
         {
             if (c.done) continue;
             if (c.owner.destroyed || !c.owner.go.activeInHierarchy) { c.done = true; continue; }
-            if (c.eof != eof) continue;
-            if (!eof && Time.frameCount <= c.frame) continue;
-            bool ready;
-            try { ready = c.ready == null || c.ready(); } catch (Exception e) { Debug.LogError(e.ToString()); c.done = true; continue; }
-            if (ready) Step(c);
+            if (Time.frameCount > c.frame && (c.ready == null || c.ready())) Step(c);
         }
     }
 
-    // Triggers: enter when two enabled colliders' boxes start to overlap, exit when they stop (both still there).
+    // Triggers: enter when two enabled colliders' boxes start to overlap.
     static bool Alive(Collider c) => !c.destroyed && c._enabled && c.go.Live;
     static bool Related(GameObject a, GameObject b)
     {
@@ -322,16 +303,15 @@ public static class Engine
                 if (bs[i].Intersects(bs[j]) && !Related(cs[i].go, cs[j].go)) now[(cs[i].id, cs[j].id)] = (cs[i], cs[j]);
         var old = touching;
         touching = now;
-        foreach (var p in now) if (!old.ContainsKey(p.Key)) TriggerMsg(p.Value.a, p.Value.b, "OnTriggerEnter");
-        foreach (var p in old) if (!now.ContainsKey(p.Key)) TriggerMsg(p.Value.a, p.Value.b, "OnTriggerExit");
+        foreach (var p in now) if (!old.ContainsKey(p.Key)) TriggerEnter(p.Value.a, p.Value.b);
     }
 
-    static void TriggerMsg(Collider a, Collider b, string msg)
+    static void TriggerEnter(Collider a, Collider b)
     {
         if (!Alive(a) || !Alive(b)) return;
-        foreach (var c in a.go.comps.ToArray()) if (c is MonoBehaviour m && m.awoken && !m.destroyed) Send(m, msg, b);
+        foreach (var c in a.go.comps.ToArray()) if (c is MonoBehaviour m && m.awoken && !m.destroyed) Send(m, "OnTriggerEnter", b);
         if (!Alive(a) || !Alive(b)) return;
-        foreach (var c in b.go.comps.ToArray()) if (c is MonoBehaviour m && m.awoken && !m.destroyed) Send(m, msg, a);
+        foreach (var c in b.go.comps.ToArray()) if (c is MonoBehaviour m && m.awoken && !m.destroyed) Send(m, "OnTriggerEnter", a);
     }
 }
 
@@ -341,10 +321,9 @@ public class YieldInstruction { }
 public sealed class Coroutine : YieldInstruction
 {
     internal MonoBehaviour owner;
-    internal readonly Stack<IEnumerator> stack = new();
-    internal bool done, eof;
+    internal IEnumerator routine;
+    internal bool done;
     internal int frame;
     internal Func<bool> ready; // null: the next frame
 }
 public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-public sealed class WaitForEndOfFrame : YieldInstruction { }

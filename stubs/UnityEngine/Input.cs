@@ -3,14 +3,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public enum KeyCode
-{
-    None, Backspace, Tab, Return, Escape, Space, Delete, Insert, Home, End, PageUp, PageDown,
-    Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-    A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-    UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl, LeftAlt, RightAlt,
-    F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12, Mouse0, Mouse1, Mouse2, Menu
-}
+// The keys the game reads.
+public enum KeyCode { Escape, Space, A, C, X, Z }
 
 public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 

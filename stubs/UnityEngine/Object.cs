@@ -106,7 +106,7 @@ public class MonoBehaviour : Behaviour
 
 public enum Space { World, Self }
 
-public class Transform : Component, IEnumerable
+public class Transform : Component
 {
     internal Vector3 lp, ls = Vector3.one;
     internal Quaternion lr = Quaternion.identity;
@@ -159,7 +159,6 @@ public class Transform : Component, IEnumerable
     public void Rotate(Vector3 eulers) => lr = lr * Quaternion.Euler(eulers);
     public void LookAt(Transform target) => LookAt(target.position);
     public void LookAt(Vector3 p) { var d = p - position; if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, Vector3.up); }
-    public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 }
 
 public class RectTransform : Transform

@@ -16,14 +16,9 @@ public class Camera : Behaviour
     public Ray ScreenPointToRay(Vector3 s) => new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0)), transform.forward);
 }
 
-public class Renderer : Component
-{
-    public Material sharedMaterial;
-}
+public class Renderer : Component { }
 public class SpriteRenderer : Renderer { public Sprite sprite; }
-public class MeshRenderer : Renderer { }
 public class TrailRenderer : Renderer { public float time = 5; }
-public class ParticleSystem : Component { }
 
 public class Material : Object
 {
