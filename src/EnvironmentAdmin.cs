@@ -50,11 +50,8 @@ public class EnvironmentAdmin : MonoBehaviour
     public void UpdatePlayerPosition(float myZ, float z)
     {
         EnvironmentManager road = MyEOMaker.MyEnvironmentManager;
-        float laid = z;
-        for (int i = 0; i < road.Chunks.Length; i++)
-        {
-            laid = Mathf.Max(laid, road.Chunks[i].transform.position.z + road.ChunkLength);
-        }
+        // The road is laid at least up to the car.
+        float laid = Mathf.Max(z, road.FrontZ() + road.ChunkLength);
         for (int i = 0; i < RoadSections.Count; i++)
         {
             Section r = RoadSections[i];

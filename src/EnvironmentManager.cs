@@ -20,14 +20,20 @@ public class EnvironmentManager : MonoBehaviour
             Vector3 p = c.position;
             if (p.z + ChunkLength < z - ChunkLength)
             {
-                float front = p.z;
-                for (int j = 0; j < Chunks.Length; j++)
-                {
-                    front = Mathf.Max(front, Chunks[j].transform.position.z);
-                }
-                p.z = front + ChunkLength;
+                p.z = FrontZ() + ChunkLength;
                 c.position = p;
             }
         }
+    }
+
+    // Where the front chunk starts.
+    public float FrontZ()
+    {
+        float front = float.MinValue;
+        for (int j = 0; j < Chunks.Length; j++)
+        {
+            front = Mathf.Max(front, Chunks[j].transform.position.z);
+        }
+        return front;
     }
 }

@@ -52,8 +52,7 @@ public sealed class Game : IDisposable
     /// <summary>Runs frames until the Map's match is up, then clears its road of random traffic and obstacles.</summary>
     public void OnMap()
     {
-        for (int i = 0; i < 600 && !(CoreManager.Instance && SceneLoader.Instance.AvailbeScene == Scenes.Map && !SceneLoader.Instance.BlackPageGameobject.activeSelf); i++)
-            Frames(1);
+        Until(() => CoreManager.Instance && SceneLoader.Instance.AvailbeScene == Scenes.Map && !SceneLoader.Instance.BlackPageGameobject.activeSelf, 600);
         CoreManager.Instance.MyEOMaker.enabled = false;
         foreach (EnvironmentObject o in CoreManager.Instance.MyEOMaker.EnvironmentObjects)
             o.Deactive();
@@ -66,6 +65,13 @@ public sealed class Game : IDisposable
         foreach (string l in lines)
             Console.Run(l);
         return Output.ToString().Substring(from);
+    }
+
+    /// <summary>Runs frames until done, at most the given number.</summary>
+    public void Until(Func<bool> done, int frames = 1200)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+            Frames(1);
     }
 
     public void Frames(int n)

@@ -15,12 +15,6 @@ public class MapTrafficTests
     static float Z => Car.CarTransform.position.z;
     static int Coin => MainManager.Instance.Coin;
 
-    static void Until(Game g, Func<bool> done)
-    {
-        for (int i = 0; i < 1200 && !done(); i++)
-            g.Frames(1);
-    }
-
     static T Put<T>(string name, int lane, float z) where T : EnvironmentObject
     {
         T o = (T)Core.MyEOMaker.EnvironmentObjects.First(x => x.name == name);
@@ -120,16 +114,16 @@ public class MapTrafficTests
         EasterEgg egg = Put<EasterEgg>("Egg0", 3, 15);
         GameObject.Find("TunnelIn").transform.position = new Vector3(0, 0, 30);
         g.Run("call CarControler.OnChangeLineClick 1", "call CarControler.OnChangeLineClick 1", "call GamePlayHUD.GasDown");
-        Until(g, () => Hit(cone));
+        g.Until(() => Hit(cone));
         Assert.Equal((CarState.SpeedUp, true), (Car.CurrentCarState, CarAudioSystem.Instance.EffectSource.isPlaying));
-        Until(g, () => Z > 66.5f);
+        g.Until(() => Z > 66.5f);
         g.Run("call GamePlayHUD.BrakeDown");
-        Until(g, () => Car.Speed == 0);
+        g.Until(() => Car.Speed == 0);
         Assert.Equal(new[] { Array.IndexOf(egg.EggSprites, egg.MyRenderer.sprite) }, Core.EasterEggNumber);
         Assert.Equal(DynamicShadowSystem.ShadowState.Tunnel, DynamicShadowSystem.Instance.CurrentState);
         int coin = Coin;
         g.Run("call GamePlayHUD.GetOutUp", "frames 1", "call GamePlayHUD.RightArrowDown");
-        Until(g, () => Coin > coin);
+        g.Until(() => Coin > coin);
         Assert.Equal((coin + 20, "+20", null), (Coin, Core.MyNotfication.MyText.text, GameObject.Find("Shipment")));
         Car.CarTransform.position = egg.MyTransform.position;
         g.Run("frames 2");
@@ -162,7 +156,7 @@ public class MapTrafficTests
         LeagueRewards.Instance.OnAddValue += (t, n) => goals.Add(t);
         Put<Baricade>("Barricade", 1, 0);
         g.Run("call GamePlayHUD.GasDown");
-        Until(g, () => Car.CurrentCarState == CarState.Jump);
+        g.Until(() => Car.CurrentCarState == CarState.Jump);
         Assert.True(Car.BodyAnimator.GetBool("Jump"));
         Assert.Equal(new[] { LeagueRewards.LeagueType.JumpMatch, LeagueRewards.LeagueType.JumpAll }, goals);
         g.Run("frames 65");
@@ -198,7 +192,7 @@ public class MapTrafficTests
         Core.OnCarCrashed += () => crashes++;
         Obstacle barrel = Ob("Barrel0", 1, 0), near = Ob("Barrel1", 2, 40), far = Ob("Cone0", 3, 60);
         g.Run("call GamePlayHUD.GasDown");
-        Until(g, () => Core.CurrentGameState == GameState.Repechage);
+        g.Until(() => Core.CurrentGameState == GameState.Repechage);
         Assert.Equal((1, true, true), (crashes, Hit(barrel), Core.MyAccidentParticle.gameObject.activeSelf));
         Assert.True(Core.MySystemHUD.RepechagePanel.activeSelf);
         g.Run("call SystemHUD.PayRepechage", "frames 1");
@@ -285,7 +279,7 @@ public class MapTrafficTests
         Assert.Equal((true, Car.BodyTransform, new Vector3(0, 1.2f, 0.3f)), (cam.gameObject.activeSelf, cam.parent, cam.localPosition));
         g.Run("frames 120");
         Assert.Equal((CarState.SpeedUp, GamePlayHUDState.Hide, false, true), (Car.CurrentCarState, Core.MyGamePlayHUD.CurrentGamePlayHUDState, Hit(early), Z > early.MyTransform.position.z));
-        Until(g, () => Core.CurrentGameState == GameState.Repechage);
+        g.Until(() => Core.CurrentGameState == GameState.Repechage);
         Assert.True(Hit(late));
     }
 
@@ -340,8 +334,8 @@ public class MapTrafficTests
         Assert.Equal("a1", m.Player.clip.name);
         g.Frames(9);
         Assert.Same(t[1], mv.r.texture);
-        Until(g, () => mv.r.texture == t[2]);
-        Until(g, () => mv.r.texture != t[2]);
+        g.Until(() => mv.r.texture == t[2]);
+        g.Until(() => mv.r.texture != t[2]);
         Assert.Equal((t[0], 5f), (mv.r.texture, o.GetComponent<TrailRenderer>().time));
         o.GetComponent<EndAnimationCoin>().MyCoin = o.GetComponent<Coin>();
         o.GetComponent<EndAnimationCoin>().EndAnimation();

@@ -94,8 +94,7 @@ public class MinigameTests
         Assert.False(gp.tutorial.IsActive);
         Assert.Equal(2, gp.Car.MyTransform.position.x, 1);
         Assert.Equal("1", gp.ScoreBoard.text);
-        for (int i = 0; i < 1200 && !gp.IsGameOver; i++)
-            g.Frames(1);
+        g.Until(() => gp.IsGameOver);
         Assert.True(gp.IsGameOver && gp.GameOverPage.activeSelf && gp.crashSound.isPlaying);
         int coins = Mathf.RoundToInt(gp.MainScore * 0.1f);
         Assert.Equal(gp.MainScore.ToString(), gp.sb2.text);
@@ -119,8 +118,7 @@ public class MinigameTests
         TopDownGamePlay gp = Race(g);
         // Two steps right: clear of the traffic lane, in the way of the barriers placed on the car's side.
         g.Run("touch 900 360", "lift", "frames 60", "touch 900 360", "lift");
-        for (int i = 0; i < 1200 && !gp.IsGameOver; i++)
-            g.Frames(1);
+        g.Until(() => gp.IsGameOver);
         Assert.True(gp.IsGameOver);
         Assert.All(gp.Cars, c => Assert.Equal(3, c.Speed));
         Assert.Equal(TopDownCarStateLive.Dead, gp.Mymove.CurrentLive);
