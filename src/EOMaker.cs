@@ -48,7 +48,8 @@ public class EOMaker : MonoBehaviour
         int eggs = CoreManager.Instance.EasterEggNumber.Count;
         for (int i = 0; i < n; i++)
         {
-            if (EnvironmentObjects[i] is EasterEgg e && e.MyGameObject.activeSelf && !e.Used)
+            EasterEgg e = EnvironmentObjects[i] as EasterEgg;
+            if (e != null && e.MyGameObject.activeSelf && !e.Used)
                 eggs++;
         }
         bool eggsFull = eggs >= CoreManager.Instance.MaxEasterEggInOneMacth;
