@@ -94,6 +94,9 @@ public class ObstacleCar : Obstacle
     {
         base.Activate(lineNumber, z, linemanager);
         Live = true;
+        // A reused car starts with no lane change, wait, hurry or brake left from its last run.
+        Waiting = _changeLine = _accLerp = _brakeLerp = false;
+        CancelInvoke("EndWaiting");
         Speed = Random.Range(MinSpeed, MaxSpeed);
         // Target speed for hurrying is six times the rolled speed, so a car rolled at 5 will
         // accelerate towards 30.
@@ -203,11 +206,10 @@ public class ObstacleCar : Obstacle
                 CurrentState = ObstacleCarState.ChangingLine;
                 _timeChangeLine += Time.deltaTime;
                 Vector3 pos = MyTransform.position;
-                // The lane move takes 0.5 seconds; the clamped lerp puts x exactly on the target,
-                // so the equality check ends it.
+                // The lane move takes 0.5 seconds; it ends when the factor reaches 1.
                 pos.x = Mathf.Lerp(_currentLineXCatch, _NextLineXCatch, _timeChangeLine * 2);
                 MyTransform.position = pos;
-                if (MyTransform.position.x == _NextLineXCatch)
+                if (_timeChangeLine * 2 >= 1)
                 {
                     CurrentState = ObstacleCarState.Normal;
                     _changeLine = false;
@@ -429,12 +431,12 @@ public class ObstacleCar : Obstacle
 
 
     /// <summary>
-    /// True only when the left side is clear for DistanceDetect + Speed ahead and for half that
-    /// distance behind; for example, 10 + 20 gives 30 ahead and 15 behind.
+    /// True only when there is a lane on that side and it is clear for DistanceDetect + Speed ahead
+    /// and for half that distance behind; for example, 10 + 20 gives 30 ahead and 15 behind.
     /// </summary>
     public bool CheckLeft()
     {
-        if (Physics.Raycast(LeftRaycastPoint.position, MyTransform.forward, DistanceDetect + Speed, LayerMasss.value) == false)
+        if (CurrentLineNumber > 0 && Physics.Raycast(LeftRaycastPoint.position, MyTransform.forward, DistanceDetect + Speed, LayerMasss.value) == false)
         {
             if (Physics.Raycast(LeftRaycastPoint.position, -MyTransform.forward, (DistanceDetect + Speed) / 2, LayerMasss.value) == false)
             {
@@ -452,7 +454,7 @@ public class ObstacleCar : Obstacle
     }
     public bool CheckRight()
     {
-        if (Physics.Raycast(RightRaycastPoint.position, MyTransform.forward, DistanceDetect + Speed, LayerMasss.value) == false)
+        if (CurrentLineNumber < MyLineManager.MyLine.Length - 1 && Physics.Raycast(RightRaycastPoint.position, MyTransform.forward, DistanceDetect + Speed, LayerMasss.value) == false)
         {
             if (Physics.Raycast(RightRaycastPoint.position, -MyTransform.forward, (DistanceDetect + Speed) / 2, LayerMasss.value) == false)
             {

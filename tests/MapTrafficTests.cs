@@ -82,6 +82,39 @@ public class MapTrafficTests
         Assert.Equal((false, 2, 1.5f), (a.Waiting, a.CurrentLineNumber, a.MyTransform.position.x));
     }
 
+    // The last lane has no right: blocked with the left taken, it waits, then moves left, ending the move on a lane x
+    // that the lerp misses by rounding.
+    [Fact]
+    public void EdgeLaneCarWaitsForItsOneSideLane()
+    {
+        using Game g = Game.Map();
+        Core.MyEnvironmentManager.MyLineManager.MyLine[2].X = 1.6f;
+        ObstacleCar a = Traffic(0, 3, 40);
+        Obstacle l = Ob("Barrel1", 2, 50);
+        Ob("Barrel0", 3, 56);
+        g.Run("frames 180");
+        Assert.Equal((true, 3, true), (a.Waiting, a.CurrentLineNumber, a.Live));
+        l.Deactive();
+        g.Run("frames 100");
+        Assert.Equal((false, 2, ObstacleCarState.Normal), (a.Waiting, a.CurrentLineNumber, a.CurrentState));
+        Assert.Empty(g.Errors);
+    }
+
+    // A car that crashed while changing lane is reused in its own lane.
+    [Fact]
+    public void AReusedCarStartsWithNoLaneChange()
+    {
+        using Game g = Game.Map();
+        ObstacleCar c = Traffic(0, 0, 80);
+        c.ChangeLine(0);
+        g.Run("frames 2");
+        c.Interact();
+        c.Deactive();
+        Traffic(0, 3, 80);
+        g.Run("frames 40");
+        Assert.Equal((4.5f, ObstacleCarState.Normal), (c.MyTransform.position.x, c.CurrentState));
+    }
+
     // Way is made for an ambulance or a jumping player behind; a Stopple on layer 8 crashes a car.
     [Fact]
     public void TrafficMakesWayAndCrashesIntoStopples()
