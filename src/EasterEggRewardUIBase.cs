@@ -44,6 +44,9 @@ public class EasterEggRewardUIBase : MonoBehaviour
     public void Active()
     {
         EggShowCurrent = State.none;
+        // Each showing lays out and counts only its own eggs.
+        _corrected = 0;
+        MyEggs.Clear();
         NumberOfEggs = CoreManager.Instance.EasterEggNumber.Count;
         if(NumberOfEggs % 2 == 0)
         {

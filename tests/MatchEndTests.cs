@@ -169,6 +169,21 @@ public class MatchEndTests
         Assert.Empty(g.Errors);
     }
 
+    // Shown again, the screen closes on its own new eggs.
+    [Fact]
+    public void EggScreenShownAgainClosesOnItsNewEggs()
+    {
+        using Game g = Game.Map();
+        Eggs(g, 1);
+        Refuse(g);
+        EasterEggRewardUIBase page = Hud.MyEasterEggGiftPage;
+        for (int i = 0; i < 2; i++)
+        {
+            g.Run(i == 1 ? "call CoreManager.CheckEasterEggGiftAvailbe" : "frames 1", "call " + page.MyEggs.Last().name + "/EasterEggRewardUI.OnClick", "frames 100", "call EasterEggRewardUIBase.OnCorrectClick");
+            Assert.False(page.MyGameObject.activeSelf);
+        }
+    }
+
     static void OwnAllTiers()
     {
         DataBase db = DataBase.Instance;
