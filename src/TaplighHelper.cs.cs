@@ -107,13 +107,14 @@ public class TaplighHelper : MonoBehaviour
             }
         }
         MainManager.Instance.ShowLog3("Ad ready " + (AdUnits)requestingZoneIndex);
+        // The flag is set before the callback, so an ad shown from inside it stays consumed.
+        isAdAvailable[requestingZoneIndex] = true;
         // The callback fires only when the zone that is ready is the one last asked for; other
         // zones only update their flag.
         if ((int)requestingUnit == requestingZoneIndex && adAvailablilityAction != null)
         {
             adAvailablilityAction(true);
         }
-        isAdAvailable[requestingZoneIndex] = true;
         this.adID = adID;
     }
 

@@ -251,7 +251,10 @@ public class SceneFlowAndAdsTests
         TaplighInterface.Instance.OnLoadErrorListener("TAPLIGH_UNIT_ID_REPAIR_CAR", LoadErrorStatus.NO_AD_READY);
         Assert.Equal("repairFalse", log);
         Assert.False(t.IsAvailble(U.RepairCar));
+        // An ad shown as soon as it is ready is used up.
+        t.LoadAd(U.TryAgain, r => t.ShowAd(U.TryAgain, null, null));
         g.Run("frames 2");
+        Assert.False(t.IsAvailble(U.TryAgain));
         t.Disable = true;
         Assert.False(t.IsAvailble(U.RepairCar));
     }
