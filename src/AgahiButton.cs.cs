@@ -23,9 +23,8 @@ public class AgahiButton : MonoBehaviour
     {
         // Small random tilt for the circle mark so the entries do not look identical.
         ZirDayere.localRotation = new Quaternion(0, 0,Random.Range(-0.3f,0.2f), 1);
-        // Random.value is in 0..1, so this is true almost every time and the flip to -1 nearly
-        // never happens.
-        if (Random.value > 0)
+        // About half of the entries are mirrored.
+        if (Random.value > 0.5f)
         {
             ZirDayere.localScale = new Vector3(1, 1, 1);
         }

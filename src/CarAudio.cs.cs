@@ -149,7 +149,7 @@ public class CarAudio : MonoBehaviour
         {
             // In debug builds, holding Space keeps repeating the Starting clip and releasing it
             // starts the engine.
-            if (Input.GetKey(KeyCode.Space))
+            if (Input.GetKeyDown(KeyCode.Space))
             {
                 CurrentAudioState = CarAudioState.Starting;
             }

@@ -1247,10 +1247,9 @@ public class CoreManager : MonoBehaviour
 
 
 	/// <summary>
-	/// Picks a surprise gift. The roll is drawn from [0, Max): below 0.5 coins, 0.5 to 0.7 nothing,
-	/// 0.7 to 0.9 a repair item, 0.9 and above a decoration. Max is 0.9 when no decoration type has
-	/// a positive count, so the decoration branch is unreachable and values is never indexed while
-	/// empty.
+	/// Picks a surprise gift. The roll is drawn from [0, Max], both ends included: below 0.5 coins,
+	/// 0.5 to 0.7 nothing, 0.7 to 0.9 a repair item, 0.9 and above a decoration. Max is 0.9 when no
+	/// decoration type has a positive count, and a roll of exactly 0.9 then gives a repair item.
 	/// </summary>
 	public EasterGift GetEasterGift()
 	{
@@ -1277,7 +1276,7 @@ public class CoreManager : MonoBehaviour
 								
 		} else if (RandomPicker < 0.7f) {
 			t.Type = GiftBase.Nothing;
-		} else if (RandomPicker < 0.9f) {
+		} else if (RandomPicker < 0.9f || values.Count == 0) {
 			t.Type = GiftBase.RepairConsmer;
 			// Integer Range(0, 4) yields 0 to 3, so every case here is reachable and the default
 			// branch never runs.
@@ -1299,8 +1298,7 @@ public class CoreManager : MonoBehaviour
 			}
 		} else {
 			t.Type = GiftBase.Decoration;
-			// Safe to index because this branch is reached only when Max is 1, which requires
-			// values.Count > 0.
+			// Safe to index because this branch is reached only when values.Count > 0.
 			int RandomValuePicker = UnityEngine.Random.Range (0, values.Count);
 			t.DecorationGifted = (DataBase.DecorationsType)values [RandomValuePicker];
 		}

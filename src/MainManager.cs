@@ -58,6 +58,8 @@ public class MainManager : MonoBehaviour
     {
         // Destroy on a component removes only this component, not its GameObject. The static
         // reference is not cleared, so Instance keeps pointing at the destroyed object afterwards.
+        InterestialAdManager.Instance.OnAdCompleted -= Instance_OnAdCompleted;
+        SoldatroGames.LeagueSystem.OnPlayerWinInLeague -= LeagueSystem_OnPlayerWinInLeague;
         Destroy(_refrence);
     }
     #endregion

@@ -57,6 +57,7 @@ public class MenuScene : MonoBehaviour
     private void OnDisable()
     {
         // Unsubscribes from the events joined in Start so the destroyed menu isn't called later.
+        MyPhone.OnDial -= MyPhone_OnDial;
         MainManager.Instance.OnEndLeague -= Instance_OnEndLeague;
         UserManager.Instance.OnServerResponse -= Instance_OnServerResponse;
         SoldatroGames.FetchGifts.OnCollected -= FetchGifts_OnCollected;

@@ -74,9 +74,9 @@ public class MiniGamePark : MonoBehaviour {
         Score = Mathf.RoundToInt(WinCount*Ratio);
         ScoreBoard.text = WinCount.ToString();
         ScoreBoardGameover.text = Score.ToString();
-        // This shows the unrounded product, while SetCoin pays the rounded one. Score 3 with
-        // EveryWinCoin 2.5 shows 7.5 and pays 8.
-        CoinText.text = ((Score*EveryWinCoin)).ToString();
+        // Shows the rounded amount that SetCoin pays: Score 3 with EveryWinCoin 2.5 shows and pays
+        // 8.
+        CoinText.text = Mathf.RoundToInt(Score*EveryWinCoin).ToString();
     }
     
     

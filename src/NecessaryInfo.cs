@@ -202,13 +202,14 @@ public class NecessaryInfo : MonoBehaviour {
                 }
             }
 
-            // Removing inside the forward loop skips the element that slides into the removed
-            // slot.
+            // After a removal the index steps back, so the element that slides into the removed
+            // slot is checked too.
             for (int i = 0; i < NoStopZ.Count; i++)
             {
                 if (NoStopZ[i].End > MyCarControl.MyZ)
                 {
                     NoStopZ.Remove(NoStopZ[i]);
+                    i--;
                 }
             }
         }

@@ -36,7 +36,7 @@ public class SceneLoader : MonoBehaviour
 
 	
 	void OnDisable (){
-		Destroy (_refrence);
+		Destroy (this);
 	}
 	
     void Start()
