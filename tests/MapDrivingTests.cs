@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 8, jobs 1-6: the match start, driving, upgrades in play, pause, fines and near misses.
+// The match start, driving, upgrades in play, pause, fines and near misses.
 public class MapDrivingTests
 {
     static CarControler Car => CarControler.Instance;

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using QT = QuestManager.QuestType;
 
-// Issue 8, jobs 7-12. The Map's road is cleared of random objects and set up per test.
+// Traffic and the road. The Map's road is cleared of random objects and set up per test.
 public class MapTrafficTests
 {
     static CoreManager Core => CoreManager.Instance;

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static CoreManager;
 
-// Issue 9: the Map's end of the match (end sequence, egg screen, gift draw, egg repair items, ad panel timing).
+// The Map's end of the match (end sequence, egg screen, gift draw, egg repair items, ad panel timing).
 public class MatchEndTests
 {
     static CoreManager Core => CoreManager.Instance;

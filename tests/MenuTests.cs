@@ -8,7 +8,7 @@ using Xunit;
 using SD = StatisticsData.SDType;
 using DT = SubDialogTypes;
 
-// Issue 6: the Menu's jobs, through the start's console.
+// The Menu, through the start's console.
 public class MenuTests
 {
     static Game LoggedIn()

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Issue 10: the parking and lane-race minigames, their high scores and the Store's tire change.
+// The parking and lane-race minigames, their high scores and the Store's tire change.
 public class MinigameTests
 {
     static MiniGamePark Park(Game g, int driver = 0)

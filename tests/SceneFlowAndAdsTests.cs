@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using U = TaplighHelper.AdUnits;
 
-// Issue 5: scene flow, saved player values, ads.
+// Scene flow, saved player values, ads.
 public class SceneFlowAndAdsTests
 {
     static SceneLoader SL => SceneLoader.Instance;

@@ -7,7 +7,7 @@ using Xunit;
 
 public class SceneLoadTests
 {
-    // Issue 4: from the start's boot, SceneLoader.Load reaches each scene through its builder.
+    // From the start's boot, SceneLoader.Load reaches each scene through its builder.
     [Fact]
     public void EverySceneLoadsThroughSceneLoader()
     {
@@ -24,7 +24,7 @@ public class SceneLoadTests
         Assert.Empty(g.Errors);
     }
 
-    // Issue 14: the start seeds Random from the clock, so two runs draw apart.
+    // The start seeds Random from the clock, so two runs draw apart.
     [Fact]
     public void EachStartDrawsAnew()
     {

@@ -21,7 +21,7 @@ public class StoreTests
 
     static int StoreQuest => QuestManager.Instance.Quests.Single(q => q.Type == QuestManager.QuestType.StoreBuy).Progress;
 
-    // Issue 7 job 1, the README's example.
+    // The README's example.
     [Fact]
     public void BuyingTheNextSeatCover()
     {
@@ -96,7 +96,6 @@ public class StoreTests
 
     static string[] Tabs(string output) => Regex.Matches(output, @"Tab = (\w+)").Select(m => m.Groups[1].Value).ToArray();
 
-    // Issue 7 job 2.
     [Fact]
     public void OffersGoRoundTheTabsAcrossRestarts()
     {
@@ -171,7 +170,6 @@ public class StoreTests
         Assert.Equal((tab, 0, 0f), (o.Tab, o.IdClass, o.OfferValue));
     }
 
-    // Issue 7 job 3.
     [Fact]
     public void CarShopButtonShowsItsCar()
     {
@@ -185,7 +183,6 @@ public class StoreTests
         Assert.Contains("ShopCarName: Samand taxi\nShopCarPrice: 6,000", g.Run("show").Replace("\r", ""));
     }
 
-    // Issue 7 job 4.
     [Fact]
     public void StoreSoundsShareOneSource()
     {
@@ -198,7 +195,7 @@ public class StoreTests
         Assert.True(a.MyAudioSource.isPlaying);
     }
 
-    // Issue 7 job 5: the second car, shown on the My Cars tab, gets the new tire.
+    // The second car, shown on the My Cars tab, gets the new tire.
     [Theory]
     [InlineData(1)]
     [InlineData(2)]
