@@ -178,7 +178,6 @@ public sealed class GameConsole : IDisposable
             spec = spec.Substring(slash + 1);
         }
         int dot = spec.LastIndexOf('.');
-        type = null;
         target = null;
         member = spec.Substring(dot + 1);
         type = dot > 0 ? FindType(spec.Substring(0, dot)) : null;

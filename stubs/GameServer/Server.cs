@@ -34,7 +34,7 @@ namespace GameServer
             int[] numbers = { 1234567, 2345678, 3456789, 4567890, 5678901, 6789012, 7890123 };
             for (int i = 0; i < names.Length; i++)
                 players.Add(new Player { Name = names[i], Number = numbers[i] });
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < FriendCapacity; i++)
                 MakeFriends(players[i], players[5]);
         }
         static void MakeFriends(Player a, Player b)

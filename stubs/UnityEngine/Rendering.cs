@@ -6,13 +6,13 @@ public class Camera : Behaviour
 {
     public float orthographicSize = 5;
     // Orthographic along the camera's forward.
-    float K => Screen.height / 2f / orthographicSize;
+    float PixelsPerUnit => Screen.height / 2f / orthographicSize;
     public Vector3 WorldToScreenPoint(Vector3 p)
     {
         var l = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-        return new Vector3(Screen.width / 2f + l.x * K, Screen.height / 2f + l.y * K, l.z);
+        return new Vector3(Screen.width / 2f + l.x * PixelsPerUnit, Screen.height / 2f + l.y * PixelsPerUnit, l.z);
     }
-    public Vector3 ScreenToWorldPoint(Vector3 s) => transform.position + transform.rotation * new Vector3((s.x - Screen.width / 2f) / K, (s.y - Screen.height / 2f) / K, s.z);
+    public Vector3 ScreenToWorldPoint(Vector3 s) => transform.position + transform.rotation * new Vector3((s.x - Screen.width / 2f) / PixelsPerUnit, (s.y - Screen.height / 2f) / PixelsPerUnit, s.z);
     public Ray ScreenPointToRay(Vector3 s) => new Ray(ScreenToWorldPoint(new Vector3(s.x, s.y, 0)), transform.forward);
 }
 
