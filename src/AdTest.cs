@@ -14,9 +14,9 @@ public class AdTest : MonoBehaviour
         if (InterestialAdManager.Instance.IsAdAvailable)
         {
             // The result is only written to Log; the name argument s is not shown.
-            InterestialAdManager.Instance.ShowAd((resulk,s) =>
+            InterestialAdManager.Instance.ShowAd((result,s) =>
             {
-                switch (resulk)
+                switch (result)
                 {
                     case AdShowResult.Failed:
                         Log.text = "Failed";
@@ -54,10 +54,10 @@ public class AdTest : MonoBehaviour
         set { PlayerData.SetString("afasfaf", value); }
     }
 
-    void OnApplicationFocus(bool pauseStatus)
+    void OnApplicationFocus(bool hasFocus)
     {
         // OnApplicationFocus gets false when focus is lost, when this line is added.
-        if (!pauseStatus)
+        if (!hasFocus)
         {
             fouc += "Minimiz - Time :"+ Time.time +System.Environment.NewLine;
         }

@@ -116,14 +116,14 @@ public class CarAudio : MonoBehaviour
             if (_targetPitch != value)
             {
                 _targetPitch = value;
-                _startTarget = MyAudioSource.pitch;
+                _startPitch = MyAudioSource.pitch;
                 _pitchLerping = true;
                 _t = 0;
             }
         }
     }
     float _t;
-    float _startTarget;
+    float _startPitch;
     bool _pitchLerping;
     void Update()
     {
@@ -132,7 +132,7 @@ public class CarAudio : MonoBehaviour
             _t += Time.deltaTime;
             // Reaches the target after 6 seconds, e.g. from 1.0 to 1.4, and is at 1.2 after 3
             // seconds.
-            MyAudioSource.pitch = Mathf.Lerp(_startTarget, _targetPitch,_t/6);
+            MyAudioSource.pitch = Mathf.Lerp(_startPitch, _targetPitch,_t/6);
             if (MyAudioSource.pitch == _targetPitch)
             {
                 _pitchLerping = false;

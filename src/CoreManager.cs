@@ -1124,13 +1124,13 @@ public class CoreManager : MonoBehaviour
 			DeActivePassengerExitPlan ();
 			return;
 		}
-		// S marks that the exit plan for the current passenger is shown. A different passenger
-		// resets it, so each passenger gets one plan until it is deactivated.
+		// _exitPlanShown marks that the exit plan for the current passenger is shown. A different
+		// passenger resets it, so each passenger gets one plan until it is deactivated.
 		if (p != MyPassengerExitPlan.CurrentPassenger) {
-			S = false;
+			_exitPlanShown = false;
 		}
-		if (S == false) {
-			S = true;
+		if (_exitPlanShown == false) {
+			_exitPlanShown = true;
 			// During the tutorial the exit is always on the left, so tutorial steps can rely on
 			// it; otherwise the side is a 50/50 random pick.
 			if (MyTutorialClass.MyGameObject.activeSelf == true) {
@@ -1159,11 +1159,11 @@ public class CoreManager : MonoBehaviour
 		MyCarController.MyArrowSystem.Deactive ();
 		MyPassengerExitPlan.Hide ();
 		MyMirrorHUD.PassengerExited ();
-		S = false;
+		_exitPlanShown = false;
 	}
 
 
-	bool S;
+	bool _exitPlanShown;
 
 	public event Action OnCarCrashed;
 

@@ -39,8 +39,6 @@ public class EasterEggConsumableRepairButton : MonoBehaviour
     /// </summary>
     public int GetCurrentCarNumber()
     {
-        int selected  = -1;
-
         switch(SceneLoader.Instance.CurrentScene)
         {
             case Scenes.Loader:
@@ -64,7 +62,7 @@ public class EasterEggConsumableRepairButton : MonoBehaviour
                 return StoreScene.Instance.CurrentStoreTabClass.GetComponent<StoreTabMyCars>().CurrentShowedCarNumber;
                 
         }
-        return selected;
+        return -1;
     }
 
     /// <summary>
@@ -73,13 +71,13 @@ public class EasterEggConsumableRepairButton : MonoBehaviour
     /// </summary>
     public void OnRepairClick()
     {
-        string name = string.Empty;
+        string partName = string.Empty;
         switch(MyType)
         {
             case Consumables.Pile:
 			if(GetCurrentCarNumber() != -1)
 			{
-                name = "ﻊﻤﺷ";
+                partName = "ﻊﻤﺷ";
                 // Repair sets the part value to 100.
                 PlayerInformation.Instance.PlayerCar[GetCurrentCarNumber()].PileValue = 100;
             }
@@ -88,7 +86,7 @@ public class EasterEggConsumableRepairButton : MonoBehaviour
 			case Consumables.Tire:
 			if(GetCurrentCarNumber() != -1)
 			{
-                name = "ﻚﯿﺘﺳﻻ";
+                partName = "ﻚﯿﺘﺳﻻ";
                 PlayerInformation.Instance.PlayerCar[GetCurrentCarNumber()].TireValue = 100;
             }
             break;
@@ -96,7 +94,7 @@ public class EasterEggConsumableRepairButton : MonoBehaviour
             case Consumables.Oil:
 			if(GetCurrentCarNumber() != -1)
 			{
-                name = "ﻦﻏﻭﺭ";
+                partName = "ﻦﻏﻭﺭ";
                 PlayerInformation.Instance.PlayerCar[GetCurrentCarNumber()].OilValue = 100;
             }
             break;
@@ -104,7 +102,7 @@ public class EasterEggConsumableRepairButton : MonoBehaviour
             case Consumables.BreakePad:
 			if(GetCurrentCarNumber() != -1)
 			{
-                name = "ﺖﻨﻟ";
+                partName = "ﺖﻨﻟ";
                 PlayerInformation.Instance.PlayerCar[GetCurrentCarNumber()].BreakePadValue = 100;
             }
             break;
@@ -112,7 +110,7 @@ public class EasterEggConsumableRepairButton : MonoBehaviour
         // Check runs after the count goes down so the button hides once the last item is used.
         PlayerInformation.Instance.UseEasterEggConsumbaleNumber(MyType, 1);
         Check();
-        SubDialogSystem.Instance.ShowSubDialog(SubDialogTypes.CustomMessage,".ﺪﺷ ﺮﯿﻤﻌﺗ ﻩﺰﯾﺎﺟ ﺎﺑ ﺎﻤﺷ ﻦﯿﺷﺎﻣ " + name );
+        SubDialogSystem.Instance.ShowSubDialog(SubDialogTypes.CustomMessage,".ﺪﺷ ﺮﯿﻤﻌﺗ ﻩﺰﯾﺎﺟ ﺎﺑ ﺎﻤﺷ ﻦﯿﺷﺎﻣ " + partName );
         
         if(OnRepair != null)
         {

@@ -127,13 +127,9 @@ public class EasterEggRewardUI : MonoBehaviour
             // t is never reset, so q goes past 1 after DURATION.
             float q = t/ DURATION;
             q = MathHelper.GetEaseFlow(q, GalvelioEaseMode.CubicInOut);
-            Vector2 a = MyRectTransform.anchoredPosition;
-            a = Vector2.Lerp(pos, Vector2.zero, q);
-            MyRectTransform.anchoredPosition = a;
+            MyRectTransform.anchoredPosition = Vector2.Lerp(pos, Vector2.zero, q);
 
-            Vector3 v = MyRectTransform.localScale;
-            v = Vector3.Lerp(new Vector3(1,1,1), new Vector3(3,3,3), q);
-            MyRectTransform.localScale = v;
+            MyRectTransform.localScale = Vector3.Lerp(new Vector3(1,1,1), new Vector3(3,3,3), q);
 
             // Stops when the scale reaches exactly 3, then the animator takes over.
             if(MyRectTransform.localScale.x == 3)

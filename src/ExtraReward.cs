@@ -28,7 +28,6 @@ public class ExtraRewardWindow : MonoBehaviour
     {
         // delta is what is still needed; at zero or below, the claim state is shown.
         int delta =  max- current;
-        int current_value = 0;
         Parent = parent;
 
         if(corrected)
@@ -42,14 +41,12 @@ public class ExtraRewardWindow : MonoBehaviour
             TickObj.SetActive(false);
             if(delta <= 0)
             {
-                current_value = 0;
                 FullObj.SetActive(true);
                 NonFullObj.SetActive(false);
             }
             else
             {
-                current_value = delta;
-                CurrentValueText.text = MathHelper.GetStringWithComma(current_value);
+                CurrentValueText.text = MathHelper.GetStringWithComma(delta);
                 FullObj.SetActive(false);
                 NonFullObj.SetActive(true);
                 
@@ -58,7 +55,7 @@ public class ExtraRewardWindow : MonoBehaviour
         Vector2 v = GreenBarRectTransform.sizeDelta;
         // The bar is 350 wide at the goal: 250,000 of 500,000 gives 175. A larger count is clamped
         // to 350, and a max of 0 would divide by zero.
-        v.x = ((float)current * (float)350) / (float)max;
+        v.x = current * 350f / max;
         if(v.x > 350 )
         {
             v.x = 350; 
@@ -174,7 +171,7 @@ public class ExtraRewards : MonoBehaviour
 
     void Start()
     {
-        DistanceExtraWindow.OnCorrect  += DistanceExtraWindow_OnCorrect; ;
+        DistanceExtraWindow.OnCorrect  += DistanceExtraWindow_OnCorrect;
         NazarDriverExtraWindow.OnCorrect  += NazarDriverExtraWindow_OnCorrect; 
     }
 

@@ -71,7 +71,7 @@ public class MainManager : MonoBehaviour
         {
             // Any DNS failure, including no network, ends up in the catch and returns false. The
             // lookup blocks the calling thread until it resolves or fails.
-            IPHostEntry i = Dns.GetHostEntry("www.google.com");
+            Dns.GetHostEntry("www.google.com");
             return true;
         }
         catch
@@ -327,9 +327,7 @@ public class MainManager : MonoBehaviour
         {
             // Adds the time since the last MeasureTime that hasn't been saved yet, so the value
             // reads as current between saves.
-            float MyTime = Time.time - lastGameOverTime;
-            
-            return PlayerData.GetFloat("TP", 0) + MyTime;
+            return PlayerData.GetFloat("TP", 0) + (Time.time - lastGameOverTime);
         }
          set
         {

@@ -299,12 +299,12 @@ public class MenuScene : MonoBehaviour
                     }
                     if (!String.IsNullOrEmpty(UserManager.Instance.GetTitleDataResponseData.Data["version"]))
                     {
-                        int Status, ToolVersion;
-                        bool a = int.TryParse(UserManager.Instance.GetTitleDataResponseData.Data["version"], out Status);
-                        bool b = int.TryParse(Application.version, out ToolVersion);
+                        int serverVersion, appVersion;
+                        bool a = int.TryParse(UserManager.Instance.GetTitleDataResponseData.Data["version"], out serverVersion);
+                        bool b = int.TryParse(Application.version, out appVersion);
                         // Both versions must parse as integers. The ShowUpdate field limits the
                         // update prompt to once for this component's lifetime.
-                        if (a && b && Status > ToolVersion )
+                        if (a && b && serverVersion > appVersion )
                         {
                             if (!ShowUpdate)
                             {

@@ -11,24 +11,24 @@ public class Minigame_LayiBazi_Car : MonoBehaviour {
 
     public Transform MyTransform;
     
-    private bool can;
+    private bool canChangeLine;
     private bool changeLine;
     private float catchPos;
     private float targetPos;
     private float t;
-    private float asda;
+    private float changeLineSpeed;
 
     public Animator MyAnimatro;
 
     public void SetPos(Vector3 pos)
     {
         MyTransform.position = pos;
-        can = false;
+        canChangeLine = false;
         // About 40% of cars may change lane. For the rest, a second independent roll sets "L" to
         // true 35% of the time, which is about 21% of all cars.
         if (Random.value < 0.4f)
         {
-            can = true;
+            canChangeLine = true;
             MyAnimatro.SetBool("L",false);
         }
         else if (Random.value < 0.35f)
@@ -45,9 +45,9 @@ public class Minigame_LayiBazi_Car : MonoBehaviour {
     
     public void GoToNextLine()
     {
-        if (!can) return;
+        if (!canChangeLine) return;
         
-        can = false;
+        canChangeLine = false;
         
         changeLine = true;
         t = 0;
@@ -57,7 +57,7 @@ public class Minigame_LayiBazi_Car : MonoBehaviour {
         // The target lane is the mirror across x = 0. For example, x 2.5 goes to -2.5.
         targetPos = -catchPos;
 
-        asda = Random.Range(1.5f, 2.5f);
+        changeLineSpeed = Random.Range(1.5f, 2.5f);
     }
     
     
@@ -69,9 +69,9 @@ public class Minigame_LayiBazi_Car : MonoBehaviour {
         {
             t += Time.deltaTime;
             var pos = MyTransform.position;
-            // t*asda reaches 1 after 1/asda seconds, which is about 0.4 to 0.67 s. Lerp clamps at
-            // the target, so the move ends within 0.1 of it.
-            pos.x = Mathf.Lerp(catchPos, targetPos, t*asda);
+            // t*changeLineSpeed reaches 1 after 1/changeLineSpeed seconds, which is about 0.4 to
+            // 0.67 s. Lerp clamps at the target, so the move ends within 0.1 of it.
+            pos.x = Mathf.Lerp(catchPos, targetPos, t*changeLineSpeed);
             MyTransform.position = pos;
 
             if (Mathf.Abs(MyTransform.position.x-targetPos) < 0.1f)

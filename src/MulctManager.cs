@@ -91,7 +91,7 @@ public class MulctManager : MonoBehaviour
         }
         else
         {
-            tt = 0;
+            _shownTime = 0;
             AbuseNameText.text = a.FarsiName;
             AbusePriceText.text = NecessaryInfo.Instance.FarsiCoinName + " " + a.Price.ToString();
             UIAnimator.SetBool("Show", true);
@@ -116,7 +116,7 @@ public class MulctManager : MonoBehaviour
         ShowList.Remove(ShowList[0]);
     }
 
-    float tt;
+    float _shownTime;
 
     /// <summary>
     /// A notice stays on screen for three seconds before it is hidden.
@@ -126,9 +126,9 @@ public class MulctManager : MonoBehaviour
 
         if (UIAnimator.GetBool("Show"))
         {
-            if (tt < 3)
+            if (_shownTime < 3)
             {
-                tt += Time.deltaTime;
+                _shownTime += Time.deltaTime;
             }
             else
             {

@@ -95,16 +95,16 @@ public class ParkMiniGame : MonoBehaviour
     #region Refresh
     public void Refresh()
     {
-        int i = 1;
+        int side = 1;
         // Parks on the left or right side with equal chance; the map is mirrored by the scale sign
         // to match.
         StartPos.x = -1.630005f;
         if (Random.value < 0.5f)
         {
-            i = -1;
+            side = -1;
             StartPos.x = 1.630005f;
         }
-        MapGameObject.localScale = new Vector3(i, 1, 1);
+        MapGameObject.localScale = new Vector3(side, 1, 1);
         // The animator object is turned off and on again so its animation starts over from the new
         // position.
         AniamtorGameObject.SetActive(false);
@@ -177,15 +177,15 @@ public class ParkMiniGame : MonoBehaviour
     {
         // Adjacent picks never repeat. The loop never ends if Cars has only one entry and Poses
         // has more than one.
-        int[] b = new int[Poses.Length];
-        for (int i = 0; i < b.Length; i++)
+        int[] carPicks = new int[Poses.Length];
+        for (int i = 0; i < carPicks.Length; i++)
         {
-            b[i] = Random.Range(0, Cars.Length);
+            carPicks[i] = Random.Range(0, Cars.Length);
             if (i != 0)
             {
-                while (b[i] == b[i - 1])
+                while (carPicks[i] == carPicks[i - 1])
                 {
-                    b[i] = Random.Range(0, Cars.Length);
+                    carPicks[i] = Random.Range(0, Cars.Length);
                 }
             }
         }

@@ -265,9 +265,7 @@ public class OfferMaker : MonoBehaviour
         // OfferValue 0.15.
         int offerRandomValue = UnityEngine.Random.Range(1, 5);
         offerRandomValue = offerRandomValue * 5;
-        var offerValue = (offerRandomValue) / 100f;
-
-        c.OfferValue = offerValue;
+        c.OfferValue = offerRandomValue / 100f;
         return c;
     }
     

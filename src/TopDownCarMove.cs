@@ -61,11 +61,11 @@ public class TopDownCarMove : MonoBehaviour {
 
 			// The camera moves along its own negative x while the car moves along world z, so the
 			// camera must be rotated to follow.
-			CameraTransform.Translate(((Speed+additionalSpeed)*-Time.deltaTime),0,0);
+			CameraTransform.Translate((Speed+additionalSpeed)*-Time.deltaTime,0,0);
 			Vector3 pos = MyTransform.position;
-			pos.z += ((Speed+additionalSpeed)) * Time.deltaTime;
+			pos.z += (Speed+additionalSpeed) * Time.deltaTime;
 
-			pos.x = Mathf.Lerp(pos.x, _targetPos, ( MoveRatio *Time.deltaTime));
+			pos.x = Mathf.Lerp(pos.x, _targetPos, MoveRatio *Time.deltaTime);
 
 			MyTransform.position = pos;
 

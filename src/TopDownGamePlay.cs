@@ -101,14 +101,14 @@ public class TopDownGamePlay : MonoBehaviour {
 
 			// Places the obstacle on the car's side of the road, flipping it 180 degrees when it
 			// changes side, 25 units ahead.
-			float temp = Mathf.Abs (staticObstacles[index].position.x);
+			float obstacleX = Mathf.Abs (staticObstacles[index].position.x);
 			if(Car.MyTransform.position.x < 0){
-				temp = -temp;
+				obstacleX = -obstacleX;
 			}
-			if((staticObstacles[index].position.x > 0) != (temp > 0)){
+			if((staticObstacles[index].position.x > 0) != (obstacleX > 0)){
 				staticObstacles[index].Rotate(new Vector3(0,180,0));
 			}
-			staticObstacles[index].position = new Vector3(temp,staticObstacles[index].position.y,Car.MyTransform.position.z + 25f);
+			staticObstacles[index].position = new Vector3(obstacleX,staticObstacles[index].position.y,Car.MyTransform.position.z + 25f);
 
 		}
 
@@ -116,9 +116,9 @@ public class TopDownGamePlay : MonoBehaviour {
 			if(Cars[i].MyTransform.position.z < Car.MyTransform.position.z - 15f){
 				// Spacing is FirstMake plus or minus 10 percent, doubled half the time, measured
 				// from the last placed car.
-				int var = 1;
+				int spacingFactor = 1;
 				if(UnityEngine.Random.value < .5f){
-					var = 2;
+					spacingFactor = 2;
 				}
 				n++;
 				// After one or two cars in a lane, the spawn lane flips between x 1.54 and -1.54.
@@ -127,7 +127,7 @@ public class TopDownGamePlay : MonoBehaviour {
 					max =UnityEngine.Random.Range (1,3);
 					x = -x;
 				}
-				lastCreat = Last.position.z  + (FirstMake + UnityEngine.Random.Range(-FirstMake / 10f,FirstMake / 10f)) * var ;
+				lastCreat = Last.position.z  + (FirstMake + UnityEngine.Random.Range(-FirstMake / 10f,FirstMake / 10f)) * spacingFactor ;
 				Cars[i].SetPos(new Vector3(x,0,lastCreat));
 				Last = Cars[i].MyTransform;
 			}else{
